@@ -31,7 +31,9 @@ namespace SystemTrayApp
             watcher = new FileSystemWatcher
             {
                 Path = watchPath,
-                Filter = "*.json"
+                Filter = "*.json",
+                // Raises the events on the UI thread: Mono shows a balloon only from that thread.
+                SynchronizingObject = this
             };
             watcher.Created += OnFileCreated;
             watcher.EnableRaisingEvents = true;
@@ -91,7 +93,7 @@ namespace SystemTrayApp
         }
 
         /// <summary>
-        /// This runs on a watcher thread pool thread, not the UI thread.
+        /// This runs on the UI thread, through the watcher's SynchronizingObject.
         /// </summary>
         private void OnFileCreated(object sender, FileSystemEventArgs e)
         {

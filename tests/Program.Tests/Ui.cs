@@ -1,0 +1,96 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Drives Windows Forms code that runs its own modal and wait loops: a timer, ticking inside
+    /// those loops, hands each visible form to a handler until the handler says it is dealt with.
+    /// </summary>
+    internal static class Ui
+    {
+        private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        internal static void Run(Action body, Func<Form, bool> handle)
+        {
+            var busy = new HashSet<Form>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in new ArrayList(Application.OpenForms))
+                {
+                    // Marked first: a handler that clicks into a modal loop is re-entered by the
+                    // next tick.
+                    if (!form.Visible || !busy.Add(form))
+                        continue;
+                    if (!handle(form))
+                        busy.Remove(form);
+                }
+            };
+            timer.Start();
+            try
+            {
+                body();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The text of Mono's message box form, or null for any other form.
+        /// </summary>
+        internal static string MessageText(Form form)
+        {
+            FieldInfo text = form.GetType().GetField("msgbox_text", Any);
+            return text == null ? null : (string)text.GetValue(form);
+        }
+
+        internal static T Get<T>(Control form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        internal static void Click(Control form, string name)
+        {
+            Get<Button>(form, name).PerformClick();
+        }
+
+        internal static object Field(object target, string name)
+        {
+            Type type = target as Type ?? target.GetType();
+            return type.GetField(name, Any).GetValue(target is Type ? null : target);
+        }
+
+        internal static object Call(object target, string name, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            return type.GetMethod(name, Any).Invoke(target is Type ? null : target, args);
+        }
+
+        internal static void Pump(Func<bool> until)
+        {
+            DateTime end = DateTime.Now.AddSeconds(90);
+            while (!until() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        internal static string TempFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "pt_" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+    }
+}
