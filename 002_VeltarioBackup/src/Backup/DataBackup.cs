@@ -427,8 +427,8 @@ namespace Veltario.Backup.Backup
 
             foreach (string fs in fl)
             {
-                string df = destinationPath + fs.Substring(fs.LastIndexOf('\\'));
-                string fileName = fs.Substring(fs.LastIndexOf("\\") + 1);
+                string df = destinationPath + fs.Substring(fs.LastIndexOf(Path.DirectorySeparatorChar));
+                string fileName = fs.Substring(fs.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                 try
                 {
@@ -652,9 +652,6 @@ namespace Veltario.Backup.Backup
             {
                 _Log.Info("CompressFiles '" + sourcePath + "' --> '" + zipFile.ToUpper() + "'...");
             }
-            // Windows paths are case-insensitive, so the lower-cased path still names the same
-            // file.
-            zipFile = zipFile.ToLower();
             //If the zipfile exists delete that file
             if (File.Exists(zipFile))
             {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using Veltario.Backup.Configuration;
-using Veltario.Backup.Utils;
 using Veltario.Burner;
 using VeltaRio.Common;
 

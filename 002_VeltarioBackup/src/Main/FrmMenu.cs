@@ -11,7 +11,6 @@ using System.ComponentModel;
 using Veltario.Backup.Backup;
 using Veltario.Backup.Setup;
 using Veltario.Backup.Configuration;
-using Veltario.Backup.Common;
 
 using log4net;
 using ICSharpCode.SharpZipLib;

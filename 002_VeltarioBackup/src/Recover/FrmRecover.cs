@@ -68,7 +68,7 @@ namespace Veltario.Backup.Recover {
                 try {
                     // For a relative entry such as "sub\a.dat", every folder before the last part
                     // is created under the data path, so the copy has a target folder.
-                    string[] parts = file.Split(new char[]{'\\'});
+                    string[] parts = file.Split(new char[]{Path.DirectorySeparatorChar});
                     if (parts.Length > 1) {
                         StringBuilder sb = new StringBuilder(dataPath);
                         for (int x = 0; x < parts.Length - 1; x++) {
@@ -127,8 +127,8 @@ namespace Veltario.Backup.Recover {
                 foreach (string file in files) {
                     // Top-level files are listed by bare name; GetSubDirFiles then adds files in
                     // subfolders as paths relative to the temp root, which BtnRecoverClick splits
-                    // on '\'.
-                    lbFiles.Items.Add(file.Trim().Substring(file.LastIndexOf('\\') + 1));
+                    // on the directory separator.
+                    lbFiles.Items.Add(file.Trim().Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                 }
                 GetSubDirFiles(_TempPath, _TempPath);
 
@@ -179,7 +179,7 @@ namespace Veltario.Backup.Recover {
                 foreach (var file in files) {
                     // Stripping the root makes the entry relative, e.g. "C:\Temp\bk_x\sub\a.dat"
                     // with root "C:\Temp\bk_x" becomes "sub\a.dat".
-                    var src = file.Replace(root + "\\", "");
+                    var src = file.Replace(root + Path.DirectorySeparatorChar, "");
                     lbFiles.Items.Add(src);
                 }
 
@@ -339,7 +339,7 @@ namespace Veltario.Backup.Recover {
                 foreach (string file in files) {
                     // Only backups whose full path contains the dealer's ACNO are listed.
                     if (file.Contains(di.ACNO)) {
-                        cmbBackupFile.Items.Add(file.Substring(file.LastIndexOf('\\') + 1));
+                        cmbBackupFile.Items.Add(file.Substring(file.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                     }
                 }
             }
