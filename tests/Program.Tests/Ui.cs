@@ -26,12 +26,28 @@ namespace Program.Tests
             {
                 foreach (Form form in new ArrayList(Application.OpenForms))
                 {
-                    // Marked first: a handler that clicks into a modal loop is re-entered by the
-                    // next tick.
-                    if (!form.Visible || !busy.Add(form))
+                    // Marked until handled; Mono reuses a dialog's form, so hiding it clears the mark.
+                    if (!form.Visible || !Shown(form) || !busy.Add(form))
                         continue;
-                    if (!handle(form))
-                        busy.Remove(form);
+                    Form shown = form;
+                    EventHandler hidden = null;
+                    hidden = (o, a) =>
+                    {
+                        if (shown.Visible)
+                            return;
+                        busy.Remove(shown);
+                        shown.VisibleChanged -= hidden;
+                    };
+                    form.VisibleChanged += hidden;
+                    // Posted, not called: Mono does not tick a timer again while its Tick runs,
+                    // and a handler may open a modal form that needs handling too.
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        if (handle(shown))
+                            return;
+                        busy.Remove(shown);
+                        shown.VisibleChanged -= hidden;
+                    }));
                 }
             };
             timer.Start();
@@ -43,6 +59,15 @@ namespace Program.Tests
             {
                 timer.Dispose();
             }
+        }
+
+        /// <summary>
+        /// Whether Mono's form has finished loading and raised Shown; a form is not handed over
+        /// while its Load runs.
+        /// </summary>
+        private static bool Shown(Form form)
+        {
+            return (bool)typeof(Form).GetField("shown_raised", Any).GetValue(form);
         }
 
         /// <summary>
@@ -88,7 +113,7 @@ namespace Program.Tests
 
         internal static string TempFolder()
         {
-            string path = Path.Combine(Path.GetTempPath(), "pt_" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            string path = Path.Combine(Path.GetTempPath(), "pt" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(path);
             return path;
         }
