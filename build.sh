@@ -7,7 +7,7 @@ dotnet build Program.slnx -c Release
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 out=$(mktemp)
 set +e
-MONO_IOMAP=all TEMP=/tmp mono "$runner" tests/Program.Tests/bin/Release/net48/Program.Tests.dll -noshadow | tee "$out"
+MONO_IOMAP=all TEMP=/tmp timeout 1800 mono "$runner" tests/Program.Tests/bin/Release/net48/Program.Tests.dll -noshadow | tee "$out"
 rc=${PIPESTATUS[0]}
 set -e
 read -r total errors failed skipped < <(sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$out")
