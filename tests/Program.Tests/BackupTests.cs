@@ -186,7 +186,9 @@ namespace Program.Tests
             Assert.Equal(new[] { "cust.dat", "cust.idx", "databackup.log", "sub/parts.dat", "udinet.ini" },
                          Entries(Path.Combine(dest, "1111_" + date + "_bu.zip")));
             Assert.True(File.Exists(Path.Combine(dest, "2222_" + date + "_bu.zip")));
-            Assert.Contains("Backup complete", File.ReadAllText("VeltaRio.Backup.Log.txt"));
+            string log = File.ReadAllText("VeltaRio.Backup.Log.txt");
+            Assert.Contains(" Copying file cust.dat...", log);
+            Assert.Contains("Backup complete", log);
             Assert.Contains("LastBackup=", File.ReadAllText(Path.Combine(second, "udinet.ini")));
             string events = File.ReadAllText("VeltaRio.EventLog.txt");
             Assert.Contains(" 1111 Veltario.Backup.Backup.WeeklyBackup 0 0MB", events);

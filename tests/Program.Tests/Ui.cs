@@ -18,12 +18,24 @@ namespace Program.Tests
     {
         private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
+        static Ui()
+        {
+            // An exception in a handler leaves the code's loops instead of showing a dialog.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+        }
+
         internal static void Run(Action body, Func<Form, bool> handle)
         {
             var busy = new HashSet<Form>();
             var timer = new Timer { Interval = 100 };
+            DateTime deadline = DateTime.Now.AddSeconds(150);
             timer.Tick += (s, e) =>
             {
+                if (DateTime.Now > deadline)
+                {
+                    timer.Stop();
+                    throw new TimeoutException("The forms were not all handled in time.");
+                }
                 foreach (Form form in new ArrayList(Application.OpenForms))
                 {
                     // Marked until handled; Mono reuses a dialog's form, so hiding it clears the mark.
