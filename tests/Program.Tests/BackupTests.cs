@@ -163,6 +163,13 @@ namespace Program.Tests
             Assert.Equal(dest, Ui.Get<TextBox>(setup, "txtMediaDrive").Text);
             Assert.Equal(1, Ui.Get<ComboBox>(setup, "cmbNamePattern").SelectedIndex);
             Assert.Equal("7", Ui.Get<NumericUpDown>(setup, "txtPurgeDays").Text);
+            // Saved again without touching Purge Days, the shown number is kept.
+            Ui.Click(setup, "btnSave");
+            Assert.Contains("<PurgeDays>7</PurgeDays>", File.ReadAllText(ConfigManager.ConfigFile));
+
+            setup = new FrmSetup();
+            setup.Show();
+            list = Ui.Get<CheckedListBox>(setup, "lbDirectories");
             list.SelectedIndex = 0;
             Ui.Click(setup, "btnDelete");
             Assert.Empty(list.Items);

@@ -263,7 +263,7 @@ namespace Veltario.Backup.Setup
                     break;
             }
 
-            txtPurgeDays.Text = ConfigManager.Settings.PurgeDays.ToString();
+            txtPurgeDays.Value = ConfigManager.Settings.PurgeDays;
 
             if (rbBurn.Checked)
             {
