@@ -6,11 +6,27 @@ cd "$(dirname "$0")"
 dotnet build Program.slnx -c Release
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 out=$(mktemp)
-set +e
-MONO_IOMAP=all TEMP=/tmp timeout 1800 mono "$runner" tests/Program.Tests/bin/Release/net48/Program.Tests.dll -noshadow | tee "$out"
-rc=${PIPESTATUS[0]}
-set -e
-read -r total errors failed skipped < <(sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$out")
-echo "tests: $((total - failed - skipped)) passed, $((failed + errors)) failed, $skipped skipped"
+MONO_IOMAP=all TEMP=/tmp mono "$runner" tests/Program.Tests/bin/Release/net48/Program.Tests.dll -noshadow -verbose > "$out" 2>&1 &
+pid=$!
+tail -n +1 -f --pid="$pid" "$out" &
+# After its last test the runner unloads the test domain, which aborts the Backup Utility's
+# unattended loop. Mono now and then lets the loop's catch (Exception) keep that abort, so the loop
+# runs on and the unload waits for ever: the runner is ended 30 s after its last test.
+finished=0
+for second in $(seq 1800); do
+    kill -0 "$pid" 2>/dev/null || break
+    if [ "$finished" = 0 ] && grep -q "^  Finished: " "$out"; then finished=$second; fi
+    if [ "$finished" != 0 ] && [ $((second - finished)) -ge 30 ]; then break; fi
+    sleep 1
+done
+kill -9 "$pid" 2>/dev/null && echo "The test runner was ended ($second s)."
+wait "$pid" || true
+sleep 1
+failed=$(grep -c "\[FAIL\]$" "$out" || true)
+skipped=$(grep -c "\[SKIP\]$" "$out" || true)
+passed=$(( $(grep -c "\[FINISHED\] Time:" "$out" || true) - failed ))
+echo "tests: $passed passed, $failed failed, $skipped skipped"
+status=0
+grep -q "^  Finished: " "$out" && [ "$failed" = 0 ] || status=1
 rm -f "$out"
-exit "$rc"
+exit "$status"
