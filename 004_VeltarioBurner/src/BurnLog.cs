@@ -99,6 +99,7 @@ namespace Veltario.Burner
                 {
                     _LogFileStream = File.Open(_LogFile, FileMode.Append, FileAccess.Write, FileShare.Read);
                     _LogFileStream.Close();
+                    _LogFileStream = File.Open(_LogFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                 }
                 catch (IOException)
                 {

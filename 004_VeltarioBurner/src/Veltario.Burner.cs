@@ -28,8 +28,8 @@ namespace Veltario.Burner
         private static Drives _DrivesBuff;
         private static DriveSpeeds _DriveWriteSpeeds;
         /// <summary>
-        /// Running total of File.Size over every file added; BurnDisk compares it with the free
-        /// space on the disc.
+        /// Running total of File.Size (bytes) over every file added; BurnDisk compares it with the
+        /// free space on the disc.
         /// </summary>
         private static long _CurSessionSize;
         private static string[] _FileList;
@@ -197,7 +197,8 @@ namespace Veltario.Burner
         /// <summary>
         /// Checks run in this order: drive present, drive ready, at least one file, enough free
         /// space. Any exception, including one from the library, shows the error panel and returns
-        /// false. Once the burn thread ends, it returns true whatever LastErrorCode holds.
+        /// false. Once the burn thread ends, it returns true only if the burn was not canceled and
+        /// LastErrorCode is SBX_NOERROR.
         /// </summary>
         private static bool BurnDisk()
         {
@@ -241,8 +242,8 @@ namespace Veltario.Burner
                     DiscInfo DInfo = Drive.DiscInfo;
                     DInfo.Refresh();
                     // Free blocks are converted to KB first. For example, 1000 free blocks give
-                    // 2000 KB, which must not be less than _CurSessionSize.
-                    if (ConvertLB2Kb(DInfo.TotalSize - DInfo.UsedSize) < _CurSessionSize)
+                    // 2000 KB, 2048000 bytes, which must not be less than _CurSessionSize.
+                    if (ConvertLB2Kb(DInfo.TotalSize - DInfo.UsedSize) * 1024 < _CurSessionSize)
                     {
                         BurnLog.DebugLog("The disc has no free space!", true, ref _F, true, false);
                         return false;
@@ -252,17 +253,20 @@ namespace Veltario.Burner
                     _DataBurner.Mode = STARBURN_WRITE_MODE.SBX_WM_DAO;
                     _DataBurner.LockTray = true;
                     // The burn runs on its own thread. This thread keeps pumping messages so the
-                    // dialog repaints and Cancel stays clickable.
+                    // dialog repaints and Cancel stays clickable; a Cancel press stops the burn.
                     var burnThread = new System.Threading.Thread(DoBurn);
 
                     burnThread.Start();
 
                     while (burnThread.IsAlive)
                     {
+                        if (_F.DialogResult == DialogResult.Cancel)
+                            _DataBurner.Cancel();
                         Application.DoEvents();
                     }
 
                     OnStopBurningProgress();
+                    return _F.DialogResult != DialogResult.Cancel && _DataBurner.LastErrorCode == STARBURN_RESULT_CODES.SBX_NOERROR;
                 }
             }
             catch (Exception ex)
@@ -304,6 +308,8 @@ namespace Veltario.Burner
             if (fCanceled)
             {
                 BurnLog.DebugLog("Burning of the disc has been canceled by user.", true, ref _F, true, false);
+                _DataBurner.LockTray = false;
+                GetCurrentDrive().Eject();
                 return;
             }
             if (_DataBurner.LastErrorCode != STARBURN_RESULT_CODES.SBX_NOERROR)

@@ -209,7 +209,7 @@ namespace RocketDivision.StarBurnX
         string Name { get; }
         string Path { get; }
         /// <summary>
-        /// In kilobytes, rounded up.
+        /// In bytes.
         /// </summary>
         long Size { get; }
     }
@@ -226,7 +226,7 @@ namespace RocketDivision.StarBurnX
             var info = new FileInfo(path);
             Name = info.Name;
             Path = info.FullName;
-            Size = (info.Length + 1023) / 1024;
+            Size = info.Length;
         }
 
         public string Name { get; private set; }
@@ -237,6 +237,7 @@ namespace RocketDivision.StarBurnX
     public class DataBurner : IDataFolder
     {
         private readonly List<DataFile> _Files = new List<DataFile>();
+        private volatile bool _Canceled;
 
         public event NameCollisionEventHandler OnNameCollision;
 
@@ -261,9 +262,18 @@ namespace RocketDivision.StarBurnX
         }
 
         /// <summary>
+        /// Stops a running burn before its next file.
+        /// </summary>
+        public void Cancel()
+        {
+            _Canceled = true;
+        }
+
+        /// <summary>
         /// Copies the added files into the drive's folder. A name already taken there is put to
         /// OnNameCollision: overwrite replaces the file, anything else skips it. The first copy
-        /// that fails stops the burn with SBX_WRITE_FAILED and its message in LastError.
+        /// that fails stops the burn with SBX_WRITE_FAILED and its message in LastError; Cancel
+        /// stops it before the next file.
         /// </summary>
         public void Burn(bool testWrite, string volumeName, string publisher, string applicationName)
         {
@@ -271,6 +281,8 @@ namespace RocketDivision.StarBurnX
             LastError = string.Empty;
             foreach (DataFile file in _Files)
             {
+                if (_Canceled)
+                    return;
                 string name = file.Name;
                 string target = System.IO.Path.Combine(Drive.Name, name);
                 try
