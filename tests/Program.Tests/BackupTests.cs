@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
 using Veltario.Backup.Backup;
@@ -19,6 +22,7 @@ namespace Program.Tests
     {
         private readonly string _Work = Ui.TempFolder();
         private readonly List<string> _Messages = new List<string>();
+        private bool _CancelBrowser;
         private static readonly string BackupFolder = Path.Combine(Path.GetDirectoryName(ConfigManager.ConfigFile), "backup");
 
         public BackupTests()
@@ -62,8 +66,8 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Records and closes message boxes; closes the folder browser, whose SelectedPath the test
-        /// has set.
+        /// Records and closes message boxes; answers the folder browser, whose SelectedPath the test
+        /// has set, with OK, or with Cancel while _CancelBrowser is set.
         /// </summary>
         private bool CloseDialogs(Form form)
         {
@@ -76,7 +80,7 @@ namespace Program.Tests
             }
             if (form.GetType().Name == "DialogForm")
             {
-                form.Close();
+                form.Controls.OfType<Button>().First(b => b.Text == (_CancelBrowser ? "Cancel" : "OK")).PerformClick();
                 return true;
             }
             return false;
@@ -132,6 +136,7 @@ namespace Program.Tests
             var setup = new FrmSetup();
             var browser = (FolderBrowserDialog)Ui.Field(setup, "folderBrowserDialog1");
             var list = Ui.Get<CheckedListBox>(setup, "lbDirectories");
+            string cancelledPath = null;
             Ui.Run(() =>
             {
                 setup.Show();
@@ -139,6 +144,13 @@ namespace Program.Tests
                 Ui.Click(setup, "btnAdd");
                 browser.SelectedPath = notDealer;
                 Ui.Click(setup, "btnAdd");
+                // Cancelled, the browser adds nothing and leaves the empty path empty.
+                _CancelBrowser = true;
+                browser.SelectedPath = dealer;
+                Ui.Click(setup, "btnAdd");
+                Ui.Click(setup, "btnMedia");
+                cancelledPath = Ui.Get<TextBox>(setup, "txtMediaDrive").Text;
+                _CancelBrowser = false;
                 browser.SelectedPath = dest;
                 Ui.Click(setup, "btnMedia");
                 Ui.Get<ComboBox>(setup, "cmbNamePattern").SelectedIndex = 1;
@@ -147,6 +159,7 @@ namespace Program.Tests
             }, CloseDialogs);
 
             Assert.Equal(new[] { notDealer + " does not contain a valid AIS directory." }, _Messages);
+            Assert.Equal("", cancelledPath);
             string saved = File.ReadAllText(ConfigManager.ConfigFile);
             Assert.Contains("<Path>" + dealer + "</Path>", saved);
             Assert.Contains("<CreateBackup>True</CreateBackup>", saved);
@@ -180,15 +193,35 @@ namespace Program.Tests
         public void CreateBackupZipsEachDealerIntoTheDestination()
         {
             string first = Dealer("1111"), second = Dealer("2222"), dest = Ui.TempFolder();
-            Settings(dest, ConfigManager.BackupDestinationType.FileTransfer, ConfigManager.NamePatternType.IncludeDate, first, second);
+            Settings(dest, ConfigManager.BackupDestinationType.FileTransfer, ConfigManager.NamePatternType.IncludeDate, first);
+            ConfigManager.Settings.PurgeDays = 7;
+            ConfigManager.SaveToFile();
             var backup = new FrmBackup();
+            var browser = (FolderBrowserDialog)Ui.Field(backup, "folderBrowserDialog1");
+            var path = Ui.Get<TextBox>(backup, "txtMediaDrive");
+            string cancelledPath = null;
             Ui.Run(() =>
             {
                 backup.Show();
+                browser.SelectedPath = second;
+                Ui.Click(backup, "btnAdd");
+                // Cancelled, the browser adds nothing and leaves an emptied path empty.
+                _CancelBrowser = true;
+                Ui.Click(backup, "btnAdd");
+                path.Text = "";
+                Ui.Click(backup, "btnMedia");
+                cancelledPath = path.Text;
+                _CancelBrowser = false;
+                browser.SelectedPath = dest;
+                Ui.Click(backup, "btnMedia");
                 Ui.Click(backup, "btnBackup");
             }, PressOkOnResult);
 
             Assert.Equal(new[] { "Backup complete" }, _Messages);
+            Assert.Equal("", cancelledPath);
+            Assert.Equal(new[] { first, second }, ConfigManager.Settings.ZALDETIADirectoryList.Select(d => d.AdPath));
+            // Purge Days, not shown for a dated file copy, keeps its saved number.
+            Assert.Contains("<PurgeDays>7</PurgeDays>", File.ReadAllText(ConfigManager.ConfigFile));
             string date = DateTime.Now.ToString("yyyyMMdd");
             Assert.Equal(new[] { "cust.dat", "cust.idx", "databackup.log", "sub/parts.dat", "udinet.ini" },
                          Entries(Path.Combine(dest, "1111_" + date + "_bu.zip")));
@@ -212,6 +245,51 @@ namespace Program.Tests
             Ui.Run(() => ProcessBackup.Process(new List<string> { dealer }, 1), PressOkOnResult);
 
             Assert.Equal(new[] { "No backup files were created. " }, _Messages);
+        }
+
+        [Fact]
+        public void BackupGoesOnPastADealerWhoseZipCannotBeMade()
+        {
+            string first = Dealer("1111"), second = Dealer("2222"), dest = Ui.TempFolder();
+            Settings(dest, ConfigManager.BackupDestinationType.FileTransfer, ConfigManager.NamePatternType.NoDate, first, second);
+            // A folder in the place of 2222's zip makes its zipping fail.
+            string blocked = Path.Combine(BackupFolder, "2222_bu.zip");
+            Directory.CreateDirectory(blocked);
+            try
+            {
+                Ui.Run(() => ProcessBackup.Process(new List<string> { first, second }, 1), PressOkOnResult);
+            }
+            finally
+            {
+                Directory.Delete(blocked, true);
+            }
+
+            Assert.Equal(new[] { "Backup complete" }, _Messages);
+            Assert.Equal(new[] { Path.Combine(dest, "1111_bu.zip") }, Directory.GetFiles(dest));
+            Assert.Contains("LastBackup=", File.ReadAllText(Path.Combine(first, "udinet.ini")));
+            Assert.DoesNotContain("LastBackup=", File.ReadAllText(Path.Combine(second, "udinet.ini")));
+            Assert.Contains("Backup Errors: 1", File.ReadAllText("VeltaRio.EventLog.txt"));
+        }
+
+        [Fact]
+        public void LockedDataFileIsCopiedRecordByRecord()
+        {
+            string data = Path.Combine(Ui.TempFolder(), "cust.dat"), copy = Path.Combine(Ui.TempFolder(), "cust.dat");
+            MethodInfo salvage = typeof(DataBackup).GetMethod("CopyLockedDataFile", BindingFlags.NonPublic | BindingFlags.Instance);
+            var backup = new WeeklyBackup();
+            object[] args = { data, copy, new FrmBackupProgress() };
+            File.WriteAllText(data, "rec1\r\nrec2\r\n");
+            // Another program holds the file open and lets others only read it.
+            using (new FileStream(data, FileMode.Open, FileAccess.ReadWrite, FileShare.Read))
+                salvage.Invoke(backup, args);
+            Assert.Equal("rec1\r\nrec2\r\n", File.ReadAllText(copy));
+
+            // Without a line break there is no record to copy by: the copy fails, and ends.
+            File.WriteAllText(data, "rec1");
+            Task run = Task.Run(() => salvage.Invoke(backup, args));
+            var failed = Assert.Throws<AggregateException>(() => run.Wait(30000));
+            Assert.EndsWith("Error copying locked data file.", failed.InnerException.InnerException.Message);
+            Assert.False(File.Exists(copy));
         }
 
         [Fact]
@@ -289,25 +367,37 @@ namespace Program.Tests
         [Fact]
         public void StartPurgesDatedZipsOlderThanPurgeDays()
         {
-            string dest = Ui.TempFolder();
+            // An '_' in the folder or the account does not move the date.
+            string dest = Path.Combine(Ui.TempFolder(), "backups_1");
+            Directory.CreateDirectory(dest);
             Settings(dest, ConfigManager.BackupDestinationType.FileTransfer, ConfigManager.NamePatternType.IncludeDate);
             ConfigManager.Settings.PurgeDays = 5;
             ConfigManager.SaveToFile();
             string old = Path.Combine(dest, "1111_" + DateTime.Today.AddDays(-6).ToString("yyyyMMdd") + "_bu.zip");
             string recent = Path.Combine(dest, "1111_" + DateTime.Today.AddDays(-5).ToString("yyyyMMdd") + "_bu.zip");
+            string account = Path.Combine(dest, "11_1_20200131_bu.zip");
             // A name without a date falls back to the file's last write time.
             string undated = Path.Combine(dest, "1111_nodate_bu.zip");
-            foreach (string file in new[] { old, recent, undated })
+            foreach (string file in new[] { old, recent, account, undated })
                 File.WriteAllText(file, "");
             File.SetLastWriteTime(undated, DateTime.Today.AddDays(-30));
 
-            RunProgram(form =>
+            // The names' dates read the same on a day-month-year machine.
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("en-GB");
+            try
             {
-                if (!(form is FrmMenu) || File.Exists(old) || File.Exists(undated))
-                    return false;
-                form.Close();
-                return true;
-            });
+                RunProgram(form =>
+                {
+                    if (!(form is FrmMenu) || File.Exists(old) || File.Exists(account) || File.Exists(undated))
+                        return false;
+                    form.Close();
+                    return true;
+                });
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
+            }
 
             Assert.Equal(new[] { recent }, Directory.GetFiles(dest));
         }
@@ -315,20 +405,37 @@ namespace Program.Tests
         [Fact]
         public void RecoverRestoresTheCheckedFilesOfABackup()
         {
-            string dealer = Dealer("1111"), backups = Ui.TempFolder();
+            string dealer = Dealer("1111"), backups = Ui.TempFolder(), notDealer = Ui.TempFolder();
+            Directory.CreateDirectory(Path.Combine(dealer, "sub", "deep"));
+            File.WriteAllText(Path.Combine(dealer, "sub", "deep", "deep.dat"), "deep");
+            Directory.CreateDirectory(Path.Combine(dealer, "sub2"));
+            File.WriteAllText(Path.Combine(dealer, "sub2", "more.dat"), "more");
             new FastZip().CreateZip(Path.Combine(backups, "1111_bu.zip"), dealer, true, "");
             File.Delete(Path.Combine(dealer, "cust.dat"));
             File.Delete(Path.Combine(dealer, "cust.idx"));
             Directory.Delete(Path.Combine(dealer, "sub"), true);
             Settings(backups, ConfigManager.BackupDestinationType.FileTransfer, ConfigManager.NamePatternType.NoDate, dealer);
+            // Left by an earlier load of another backup, in the folder Load names after the path.
+            string temp = Path.Combine(Path.GetTempPath(), "bk_" + backups.Substring(backups.LastIndexOf('\\') + 1));
+            Directory.CreateDirectory(temp);
+            File.WriteAllText(Path.Combine(temp, "stale.dat"), "stale");
             string[] listed = null;
+            int offeredForNotDealer = -1;
+            char slash = Path.DirectorySeparatorChar;
 
             RunProgram(form =>
             {
                 if (!(form is FrmRecover))
                     return CloseDialogs(form);
+                var backupFile = Ui.Get<ComboBox>(form, "cmbBackupFile");
+                Ui.Get<ComboBox>(form, "cmbAdPath").Text = notDealer;
+                offeredForNotDealer = backupFile.Items.Count;
                 Ui.Get<ComboBox>(form, "cmbAdPath").SelectedIndex = 0;
-                Ui.Get<ComboBox>(form, "cmbBackupFile").SelectedItem = "1111_bu.zip";
+                // The backup folder typed by hand, key by key.
+                var backupPath = Ui.Get<TextBox>(form, "txtBackupPath");
+                backupPath.Text = "";
+                Ui.Type(backupPath, backups);
+                backupFile.SelectedItem = "1111_bu.zip";
                 Ui.Click(form, "btnLoad");
                 var files = Ui.Get<CheckedListBox>(form, "lbFiles");
                 listed = files.Items.Cast<string>().ToArray();
@@ -339,8 +446,10 @@ namespace Program.Tests
                 return true;
             }, "/recover");
 
-            Assert.Equal(new[] { "cust.dat", "udinet.ini", "sub" + Path.DirectorySeparatorChar + "parts.dat" }, listed);
-            Assert.Equal(new[] { "Finished restoring files." }, _Messages);
+            Assert.Equal(0, offeredForNotDealer);
+            Assert.Equal(new[] { "cust.dat", "sub" + slash + "deep" + slash + "deep.dat", "sub" + slash + "parts.dat", "sub2" + slash + "more.dat", "udinet.ini" },
+                         listed.OrderBy(n => n, StringComparer.Ordinal));
+            Assert.Equal(new[] { notDealer + " does not contain a valid AIS directory.", "Finished restoring files." }, _Messages);
             Assert.Equal("cust 1111", File.ReadAllText(Path.Combine(dealer, "cust.dat")));
             Assert.True(File.Exists(Path.Combine(dealer, "cust.idx")));
             Assert.Equal("parts", File.ReadAllText(Path.Combine(dealer, "sub", "parts.dat")));

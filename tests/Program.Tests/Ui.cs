@@ -101,6 +101,15 @@ namespace Program.Tests
             Get<Button>(form, name).PerformClick();
         }
 
+        /// <summary>
+        /// Types text into a box one key at a time, as the keyboard does.
+        /// </summary>
+        internal static void Type(TextBox box, string text)
+        {
+            foreach (char key in text)
+                Call(box, "WndProc", Message.Create(box.Handle, 0x0102, (IntPtr)key, IntPtr.Zero));
+        }
+
         internal static object Field(object target, string name)
         {
             Type type = target as Type ?? target.GetType();

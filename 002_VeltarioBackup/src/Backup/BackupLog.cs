@@ -153,6 +153,8 @@ namespace Veltario.Backup.Backup
                     _LogFileStream = File.Open(_LogFile, FileMode.Append,
                         FileAccess.Write, FileShare.Read);
                     _LogFileStream.Close();
+                    _LogFileStream = File.Open(_LogFile, FileMode.Append,
+                        FileAccess.Write, FileShare.ReadWrite);
                 }
                 catch (IOException)
                 {

@@ -133,9 +133,8 @@ namespace Veltario.Backup.Backup
             //Post 
             var fi = new FileInfo(_BackupFile);
             // Integer division rounds down, so 5,500,000 bytes reports "5MB" and anything under 1
-            // MB reports "0MB". If CreateZip failed and left no file, Length throws
-            // FileNotFoundException here.
-            LogCommon.PostEventLog(value.ACNO, GetType().FullName, 0, _BackupLog, Convert.ToInt32(fi.Length/1024/1024) + "MB");
+            // MB reports "0MB". If CreateZip failed and left no file, the size reported is "0MB".
+            LogCommon.PostEventLog(value.ACNO, GetType().FullName, 0, _BackupLog, Convert.ToInt32((fi.Exists ? fi.Length : 0)/1024/1024) + "MB");
 
             if (_ErrorCnt > 0)
             {
@@ -176,7 +175,9 @@ namespace Veltario.Backup.Backup
             }
             catch (Exception e)
             {
-                //Suppress error and continue
+                //Continue without the zip; the error is counted like any other
+                _ErrorCnt++;
+                AppendBackupLog("Error: " + fileName.ToUpper() + " - " + e.Message);
                 BackupLog.DebugLog("Counld not create zip for " + dataPath + " because of the following error." + Environment.NewLine + e);
             }
 
@@ -339,7 +340,7 @@ namespace Veltario.Backup.Backup
                     }
                     fileList.Sort();
                     var excludeArray = excludes.Split('|');
-                    var fileListRemove = new List<string>();
+                    var fileListRemove = new List<string>(fileList);
                     foreach (var exclude in excludeArray)
                     {
                         foreach(var f in fileListRemove)
@@ -523,7 +524,7 @@ namespace Veltario.Backup.Backup
                 // FileShare.ReadWrite lets the open succeed while another process still has the
                 // file open for writing. If even this open fails, the method returns quietly, so
                 // the error the caller already counted is kept.
-                sourceFile = new FileStream(sf, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 8);
+                sourceFile = new FileStream(sf, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 8);
             }
             catch (Exception e)
             {
@@ -535,110 +536,120 @@ namespace Veltario.Backup.Backup
                 return;
             }
             // FileMode.Create truncates any file already at df, so the salvaged copy never appends
-            // to old data.
-            var destinationFile = new FileStream(df, FileMode.Create);
-            var sarray = new byte[8];
-            int pos1, br;
-            int dpos = 0;
-
-            //get the first record of the file to determine the number of bytes in a record assuming all are the same
-            //this may not be true, but it is close
-            int lrpos;
-            // Scans the start of the file in 8-byte chunks until a chunk holds
-            // Environment.NewLine. That gives the length of one record, which is then used for
-            // every record.
-            while (true)
+            // to old data. Both files are closed however the copy ends.
+            using (sourceFile)
+            using (var destinationFile = new FileStream(df, FileMode.Create))
             {
-                pos1 = (int)sourceFile.Position;
-                try
-                {
-                    //try to read the line
-                    br = sourceFile.Read(sarray, 0, sarray.Length);
-                }
-                catch
-                {
-                    //this shouldn't happen if we are reading the first record of the file
-                    //if it does happen then step back and read again
-                    sourceFile.Seek(pos1 - 1, SeekOrigin.Begin);
-                    // Steps back one byte before the failed read position and tries again.
-                    continue;
-                }
-                //check the string to see if it is the last version of the record
-                var temp = System.Text.Encoding.ASCII.GetString(sarray, 0, br);
+                var sarray = new byte[8];
+                int pos1, br;
+                int dpos = 0;
 
-                //check for vb/non-vb newline
-                if (temp.IndexOf(Environment.NewLine) > -1)
+                //get the first record of the file to determine the number of bytes in a record assuming all are the same
+                //this may not be true, but it is close
+                int lrpos;
+                // Scans the start of the file in 8-byte chunks until a chunk holds
+                // Environment.NewLine. That gives the length of one record, which is then used for
+                // every record.
+                while (true)
                 {
-                    //this is the last record
-                    lrpos = pos1 + temp.IndexOf(Environment.NewLine) +1 ;
-                    break; 
-                }
-                //increment the number of lines we have read
-                dpos++;
-            }
-
-            // From here on, each read takes one record of lrpos bytes.
-            sarray = new byte[lrpos]; //instantiate a line size aaray to eliminate reading byte by byte
-            //move reader to beginning of file, still want to read in the first record
-            pos1 = 0;
-            sourceFile.Seek(0, SeekOrigin.Begin);
-            //we are reading in the first record, go until we read the last known good record
-            while (sourceFile.Position < sourceFile.Length)
-            {
-                pos1 = pos1 + 1;
-                try
-                {
-                    //read in up to a lace array (no going past locked record)
-                    dpos = (int)sourceFile.Position;
-                    // A read that does not end in a line feed (byte 10) ends the loop. The
-                    // Position/Length test after the loop then decides whether the copy is whole.
-                    br = sourceFile.Read(sarray, 0, lrpos);
-
-                    //if at the end of complete file (the one for which a lock exists)
-                    if (sarray[br -1] != 10)
+                    pos1 = (int)sourceFile.Position;
+                    try
                     {
-                        //we have reached the end of the file, the exception was not
-                        //for a lock but for the incomplete end of file marker
-                        //we had to read the entire file, break and let the next if
-                        //check if this is the case. On read, we will delete the
-                        //destination file and tell the user a file read exception
-                        break;
-
+                        //try to read the line
+                        br = sourceFile.Read(sarray, 0, sarray.Length);
                     }
-                    destinationFile.Write(sarray, 0, br);
+                    catch
+                    {
+                        //this shouldn't happen if we are reading the first record of the file
+                        //if it does happen then step back and read again
+                        sourceFile.Seek(pos1 - 1, SeekOrigin.Begin);
+                        // Steps back one byte before the failed read position and tries again.
+                        continue;
+                    }
+                    //check the string to see if it is the last version of the record
+                    var temp = System.Text.Encoding.ASCII.GetString(sarray, 0, br);
+                    // End of file without a line break: there is no record length, so nothing is
+                    // copied below and the copy fails unless the file is empty.
+                    if (br == 0)
+                    {
+                        lrpos = 0;
+                        break;
+                    }
+
+                    //check for vb/non-vb newline
+                    if (temp.IndexOf(Environment.NewLine) > -1)
+                    {
+                        //this is the last record
+                        lrpos = pos1 + temp.IndexOf(Environment.NewLine) + Environment.NewLine.Length;
+                        break; 
+                    }
+                    //increment the number of lines we have read
+                    dpos++;
                 }
-                catch (Exception)
+
+                // From here on, each read takes one record of lrpos bytes.
+                sarray = new byte[lrpos]; //instantiate a line size aaray to eliminate reading byte by byte
+                //move reader to beginning of file, still want to read in the first record
+                pos1 = 0;
+                sourceFile.Seek(0, SeekOrigin.Begin);
+                //we are reading in the first record, go until we read the last known good record
+                while (lrpos > 0 && sourceFile.Position < sourceFile.Length)
                 {
-                    //this is a locked record, 
-                    sourceFile.Seek(dpos + 1, SeekOrigin.Begin); //move beyond the carriage return, the last read was successful
+                    pos1 = pos1 + 1;
+                    try
+                    {
+                        //read in up to a lace array (no going past locked record)
+                        dpos = (int)sourceFile.Position;
+                        // A read that does not end in a line feed (byte 10) ends the loop. The
+                        // Position/Length test after the loop then decides whether the copy is whole.
+                        br = sourceFile.Read(sarray, 0, lrpos);
 
-                    //second and confirming read - we know the location of the last character
-                    br = sourceFile.Read(sarray, 0, lrpos - 1); //overwrite the buffer with new data
-                    //don't overwrite CRLF with partial record data
-                    destinationFile.WriteByte(32); //for the right justification, add a space
-                    destinationFile.Write(sarray, 0, br); //write the partial file
+                        //if at the end of complete file (the one for which a lock exists)
+                        if (sarray[br -1] != 10)
+                        {
+                            //we have reached the end of the file, the exception was not
+                            //for a lock but for the incomplete end of file marker
+                            //we had to read the entire file, break and let the next if
+                            //check if this is the case. On read, we will delete the
+                            //destination file and tell the user a file read exception
+                            break;
+
+                        }
+                        destinationFile.Write(sarray, 0, br);
+                    }
+                    catch (Exception)
+                    {
+                        //this is a locked record, 
+                        sourceFile.Seek(dpos + 1, SeekOrigin.Begin); //move beyond the carriage return, the last read was successful
+
+                        //second and confirming read - we know the location of the last character
+                        br = sourceFile.Read(sarray, 0, lrpos - 1); //overwrite the buffer with new data
+                        //don't overwrite CRLF with partial record data
+                        destinationFile.WriteByte(32); //for the right justification, add a space
+                        destinationFile.Write(sarray, 0, br); //write the partial file
+                    }
                 }
-            }
 
-            //close the destination file
-            destinationFile.Close();
-            // Upper case only affects the file name shown in messages.
-            sf = sf.ToUpper();
-            //if we didn't get all of the file, delete the destination file we created
-            if (sourceFile.Position < sourceFile.Length)
-            {
+                //close the destination file
+                destinationFile.Close();
+                // Upper case only affects the file name shown in messages.
+                sf = sf.ToUpper();
+                //if we didn't get all of the file, delete the destination file we created
+                if (sourceFile.Position < sourceFile.Length)
+                {
+                    sourceFile.Close();
+                    File.Delete(df);
+                    BackupLog.DebugLog("Caution..cannot copy " + Path.GetFileName(sf), true, false, ref _P);
+                    throw new Exception("Error: " + Path.GetFileName(sf) + " - Error copying locked data file.");
+                }
+                //all is well, if we made it to here, close the input file and return so 
+                //we can get the next file
                 sourceFile.Close();
-                File.Delete(df);
-                BackupLog.DebugLog("Caution..cannot copy " + Path.GetFileName(sf), true, false, ref _P);
-                throw new Exception("Error: " + Path.GetFileName(sf) + " - Error copying locked data file.");
+                // Both callers increment _ErrorCnt before calling here. A successful salvage cancels
+                // that increment, so only unrecovered files count as errors.
+                _ErrorCnt--;
+                AppendBackupLog("Info: " + Path.GetFileName(sf) + " - Open file copy successful.");
             }
-            //all is well, if we made it to here, close the input file and return so 
-            //we can get the next file
-            sourceFile.Close();
-            // Both callers increment _ErrorCnt before calling here. A successful salvage cancels
-            // that increment, so only unrecovered files count as errors.
-            _ErrorCnt--;
-            AppendBackupLog("Info: " + Path.GetFileName(sf) + " - Open file copy successful.");
         }
         /// <summary>
         /// Compress the files in a directory to a file

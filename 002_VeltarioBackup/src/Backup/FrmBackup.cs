@@ -47,9 +47,9 @@ namespace Veltario.Backup.Backup
 
         private void BtnAddClick(object sender, EventArgs e)
         {
-            // The dialog result is ignored. On cancel, SelectedPath keeps its previous value,
-            // which may be empty, and that value is still validated and possibly added.
-            folderBrowserDialog1.ShowDialog();
+            // A cancelled dialog adds nothing.
+            if (folderBrowserDialog1.ShowDialog() != DialogResult.OK)
+                return;
             DealerInfo di=new DealerInfo();
             try
             {
@@ -94,12 +94,12 @@ namespace Veltario.Backup.Backup
 
         private void Button1Click(object sender, EventArgs e)
         {
-            // Starts the browser at the current path when one is typed. After a cancel, the text
-            // is overwritten with the dialog's SelectedPath.
+            // Starts the browser at the current path when one is typed. A cancel leaves the text
+            // as it was.
             if (txtMediaDrive.Text.Trim() != String.Empty)
                 folderBrowserDialog1.SelectedPath = txtMediaDrive.Text;
-            folderBrowserDialog1.ShowDialog();
-            txtMediaDrive.Text = folderBrowserDialog1.SelectedPath;
+            if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
+                txtMediaDrive.Text = folderBrowserDialog1.SelectedPath;
         }
 
         private void RbFileCopyCheckedChanged(object sender, EventArgs e)
@@ -112,16 +112,15 @@ namespace Veltario.Backup.Backup
                 lblPurgeDays.Visible = false;
                 txtPurgeDays.Visible = false;
                 // Both radio buttons' CheckedChanged handlers fire on every switch, and the order
-                // is not fixed. This handler clears the drive selection and the path, while
-                // RbBurnCheckedChanged restores the saved values, so the end state depends on
+                // is not fixed. This handler clears the drive selection, while
+                // RbBurnCheckedChanged restores the saved drive, so the end state depends on
                 // which handler runs last.
                 cmbDrive.SelectedIndex = -1;
             }
             else
             {
-                // Clears the path in file-copy mode. If this handler runs after
-                // RbBurnCheckedChanged, the saved path is lost and the user must browse again.
-                txtMediaDrive.Text = String.Empty;
+                // Restores the saved path in file-copy mode, as RbBurnCheckedChanged does.
+                txtMediaDrive.Text = ConfigManager.Settings.MediaDrive;
                 txtMediaDrive.Visible = true;
                 btnMedia.Visible = true;
                 cmbDrive.Visible = false;
@@ -554,7 +553,7 @@ namespace Veltario.Backup.Backup
             }
 
             // Purgedays
-            txtPurgeDays.Text = ConfigManager.Settings.PurgeDays.ToString();
+            txtPurgeDays.Value = ConfigManager.Settings.PurgeDays;
 
             // If selected media type is burn, then display the CD drive cmbobox
             // If file copy is selected then display the textbox and browse button

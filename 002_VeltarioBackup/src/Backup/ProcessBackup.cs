@@ -57,15 +57,15 @@ namespace Veltario.Backup.Backup
                     if ((value.DATAPATH != null) && (value.ACNO != string.Empty) && (Directory.Exists(value.ADPATH)))
                     {
                         _Execute.Execute(ref value, ref _P);
-                        // Zip paths are joined with ", "; CopyZips and DeleteZips split on commas,
-                        // so a comma inside a path would split it wrongly.
-                        if (builder.Length > 0)
-                        {
-                            builder.Append(", ");
-                        }
                         // Verify a file has been generated within the directory
                         if (File.Exists(_Execute.BackupFileName))
                         {
+                            // Zip paths are joined with ", "; CopyZips and DeleteZips split on
+                            // commas, so a comma inside a path would split it wrongly.
+                            if (builder.Length > 0)
+                            {
+                                builder.Append(", ");
+                            }
                             builder.Append(_Execute.BackupFileName);
                             // Only directories whose zip exists get their last-backup date updated
                             // later.

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Text;
 using System.ComponentModel;
+using System.Globalization;
 
 using Veltario.Backup.Backup;
 using Veltario.Backup.Setup;
@@ -196,9 +197,9 @@ namespace Veltario.Backup.Main
                 return;
             }
             
-            // Set directly with no Invoke, so this branch is only reached from the UI thread: on
-            // load and after the Unattended dialog.
-            Program.MyForm.lblUnattendedDate.Text = "Not Scheduled";
+            // Invoke for the same reason: the background loop reaches this branch when unattended
+            // backups were turned off during a scheduled backup.
+            Program.MyForm.lblUnattendedDate.Invoke((MethodInvoker)delegate {Program.MyForm.lblUnattendedDate.Text = "Not Scheduled";});
         }
         
         /// <summary>
@@ -428,9 +429,10 @@ namespace Veltario.Backup.Main
 
                 foreach(string s in backupFiles)
                 {
-                    // Expects names in the form prefix_yyyyMMdd..._bu.zip, with the first '_'
-                    // before the date. Example: "pc_20240131_bu.zip" gives "01-31-2024".
-                    int pos = s.IndexOf('_');
+                    // Expects names in the form prefix_yyyyMMdd_bu.zip, with the last '_' before
+                    // "_bu.zip" in front of the date. Example: "pc_20240131_bu.zip" gives
+                    // "01-31-2024".
+                    int pos = s.LastIndexOf('_', s.Length - 8);
                     StringBuilder date = new StringBuilder();
                     
                     date.Append(s.Substring(pos+5,2));
@@ -442,7 +444,7 @@ namespace Veltario.Backup.Main
                     DateTime fileDate;
                     // If the name gives no valid date, falls back to the file's last write time
                     // instead of skipping the file.
-                    if(!DateTime.TryParse(date.ToString(), out fileDate))
+                    if(!DateTime.TryParseExact(date.ToString(), "MM-dd-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out fileDate))
                     {
                         fileDate = File.GetLastWriteTime(s);
                     }

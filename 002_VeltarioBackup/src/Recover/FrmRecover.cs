@@ -49,9 +49,8 @@ namespace Veltario.Backup.Recover {
             if (txtBackupPath.Text.Trim() != string.Empty)
                 folderBrowserDialog1.SelectedPath = txtBackupPath.Text;
 
-            folderBrowserDialog1.ShowDialog();
-
-            txtBackupPath.Text = folderBrowserDialog1.SelectedPath;
+            if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
+                txtBackupPath.Text = folderBrowserDialog1.SelectedPath;
         }
 
         private void BtnRecoverClick(object sender, EventArgs e) {
@@ -115,9 +114,9 @@ namespace Veltario.Backup.Recover {
                 _TempPath = _TempPath.Replace(".zip", "");
                 try {
                     if (Directory.Exists(_TempPath)) {
-                        // A non-recursive delete only removes an empty folder. Any failure is
+                        // Removes an earlier load's files with the folder. Any failure is
                         // ignored, so extraction then writes into the existing folder.
-                        Directory.Delete(_TempPath);
+                        Directory.Delete(_TempPath, true);
                     }
                 } catch (Exception){}
                 // A null file filter extracts every entry in the zip.
@@ -162,10 +161,9 @@ namespace Veltario.Backup.Recover {
             var dirs = Directory.GetDirectories(path);
 
             foreach (string dir in dirs) {
-                var subs = Directory.GetDirectories(path);
+                var subs = Directory.GetDirectories(dir);
                 if (subs.Length > 0) {
-                    foreach (var sub in subs)
-                        GetSubDirFiles(sub, root);
+                    GetSubDirFiles(dir, root);
                 }
 
                 const string filters = "*.dat|*.ini";
@@ -310,7 +308,7 @@ namespace Veltario.Backup.Recover {
             cmbBackupFile.SelectedIndex = -1;
             cmbBackupFile.Items.Clear();
 
-            if (((cmbAdPath.SelectedItem != null && cmbAdPath.SelectedItem.ToString() != string.Empty) || cmbAdPath.Text != string.Empty) && txtBackupPath.Text != string.Empty) {
+            if (((cmbAdPath.SelectedItem != null && cmbAdPath.SelectedItem.ToString() != string.Empty) || cmbAdPath.Text != string.Empty) && txtBackupPath.Text != string.Empty && Directory.Exists(txtBackupPath.Text)) {
                 // Only zips ending in "_bu.zip" are offered as backups.
                 const string filters = "*_bu.zip";
                 string[] parts = filters.Split(new[] { '|' });
@@ -328,12 +326,12 @@ namespace Veltario.Backup.Recover {
                 }
 
                 var di = new VeltaRio.Common.DealerInfo();
-                // If the dealer info fails to load, a message is shown and the list is still
-                // filtered using di.
+                // If the dealer info fails to load, a message is shown and no backup is listed.
                 try {
                     di.Load(ad);
                 } catch (Exception) {
-                    MessageBox.Show(this, folderBrowserDialog1.SelectedPath + " does not contain a valid AIS directory.");
+                    MessageBox.Show(this, ad + " does not contain a valid AIS directory.");
+                    return;
                 }
 
                 foreach (string file in files) {
@@ -400,7 +398,7 @@ namespace Veltario.Backup.Recover {
             lblBackupPath.Text = "Backup File Path:";
 
             txtBackupPath.Location = new Point(127, 40);
-            txtBackupPath.MaxLength = 1;
+            txtBackupPath.MaxLength = 5000;
             txtBackupPath.Name = "txtBackupPath";
             txtBackupPath.Size = new Size(271, 20);
             txtBackupPath.TabIndex = 1;

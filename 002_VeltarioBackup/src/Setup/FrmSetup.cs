@@ -52,9 +52,11 @@ namespace Veltario.Backup.Setup
         /// </summary>
         private void BtnAddClick(object sender, EventArgs e)
         {
-            // The dialog result is not checked, so a cancelled browse tests the previously
-            // selected path again.
-            folderBrowserDialog1.ShowDialog();
+            // A cancelled browse adds nothing.
+            if (folderBrowserDialog1.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
 
             DealerInfo info = new DealerInfo();
             
@@ -95,8 +97,8 @@ namespace Veltario.Backup.Setup
         }
 
         /// <summary>
-        /// Starts the browser at the current path when one has been entered. Whatever SelectedPath
-        /// holds after the dialog closes is written back, so a cancel rewrites the old value.
+        /// Starts the browser at the current path when one has been entered. The chosen folder is
+        /// written back only on OK, so a cancel leaves the path as it was.
         /// </summary>
         private void Button1Click(object sender, EventArgs e)
         {
@@ -105,8 +107,10 @@ namespace Veltario.Backup.Setup
                 folderBrowserDialog1.SelectedPath = txtMediaDrive.Text;
             }
 
-            folderBrowserDialog1.ShowDialog();
-            txtMediaDrive.Text = folderBrowserDialog1.SelectedPath;
+            if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
+            {
+                txtMediaDrive.Text = folderBrowserDialog1.SelectedPath;
+            }
         }
 
         /// <summary>
