@@ -34,8 +34,8 @@ namespace Veltario.Backup.Configuration
         #region Internal Static Properties
 
         /// <summary>
-        /// Each access calls ReadConfigFile, but the file is read only once. Later changes on disk
-        /// are not picked up.
+        /// Each access calls ReadConfigFile, but once a read succeeds the file is not read again.
+        /// Later changes on disk are not picked up.
         /// </summary>
         internal static BackupSettings Settings
         {
@@ -114,6 +114,13 @@ namespace Veltario.Backup.Configuration
                             xmlTextReader.WhitespaceHandling = WhitespaceHandling.None;
                             xmlTextReader.MoveToContent();
                             _Settings.ReadXml(xmlTextReader);
+                        }
+                        catch
+                        {
+                            // Nothing half read is kept, so the next access reads the file again
+                            // and SaveToFile cannot overwrite it with defaults.
+                            _Settings = null;
+                            throw;
                         }
                         finally
                         {
