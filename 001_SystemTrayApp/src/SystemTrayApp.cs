@@ -161,8 +161,7 @@ namespace SystemTrayApp
 
                     if (value != null)
                     {
-                        string valueData = value.ToString();
-                        return valueData;
+                        return value.ToString();
                     }
                 }
             }
