@@ -11,7 +11,7 @@ namespace Veltario.Backup
         /// <summary>
         /// The running menu; FrmMenu shows the next unattended run through it.
         /// </summary>
-        internal static FrmMenu MyForm;
+        internal static FrmMenu MenuForm;
 
         /// <summary>
         /// Opens the menu, or the restore window when started with /recover.
@@ -29,8 +29,8 @@ namespace Veltario.Backup
                 return;
             }
 
-            MyForm = new FrmMenu();
-            Application.Run(MyForm);
+            MenuForm = new FrmMenu();
+            Application.Run(MenuForm);
         }
     }
 }

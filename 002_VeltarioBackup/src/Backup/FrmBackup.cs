@@ -16,7 +16,7 @@ namespace Veltario.Backup.Backup
 
         #region Event Handlers
 
-        private void FrmSetupLoad(object sender, EventArgs e)
+        private void FrmBackupLoad(object sender, EventArgs e)
         {
             // If there is no config file, init with the default settings
             if (!File.Exists(ConfigManager.ConfigFile))
@@ -72,7 +72,7 @@ namespace Veltario.Backup.Backup
             SetupComplete();
         }
 
-        private void BtnApplyClick(object sender, EventArgs e)
+        private void BtnBackupClick(object sender, EventArgs e)
         {
             // The form is hidden before the backup runs and closed only after
             // ProcessBackup.Process returns. Settings are saved first, so the backup reads the
@@ -92,7 +92,7 @@ namespace Veltario.Backup.Backup
             this.Close();
         }
 
-        private void Button1Click(object sender, EventArgs e)
+        private void BtnMediaClick(object sender, EventArgs e)
         {
             // Starts the browser at the current path when one is typed. A cancel leaves the text
             // as it was.
@@ -319,7 +319,7 @@ namespace Veltario.Backup.Backup
             this.btnBackup.TabIndex = 9;
             this.btnBackup.Text = "Backup";
             this.btnBackup.UseVisualStyleBackColor = true;
-            this.btnBackup.Click += new System.EventHandler(this.BtnApplyClick);
+            this.btnBackup.Click += new System.EventHandler(this.BtnBackupClick);
             // 
             // lblCopyPath
             // 
@@ -339,7 +339,7 @@ namespace Veltario.Backup.Backup
             this.btnMedia.TabIndex = 6;
             this.btnMedia.Text = "Browse";
             this.btnMedia.UseVisualStyleBackColor = true;
-            this.btnMedia.Click += new System.EventHandler(this.Button1Click);
+            this.btnMedia.Click += new System.EventHandler(this.BtnMediaClick);
             // 
             // txtMediaDrive
             // 
@@ -458,7 +458,7 @@ namespace Veltario.Backup.Backup
             this.MinimumSize = new System.Drawing.Size(520, 285);
             this.Name = "FrmBackup";
             this.Text = "Create Backup";
-            this.Load += new System.EventHandler(this.FrmSetupLoad);
+            this.Load += new System.EventHandler(this.FrmBackupLoad);
             ((System.ComponentModel.ISupportInitialize)(this.txtPurgeDays)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

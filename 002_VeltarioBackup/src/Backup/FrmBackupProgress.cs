@@ -37,7 +37,7 @@ namespace Veltario.Backup.Backup
             panProgress.Visible = true;
         }
 
-        private void BtnOkClick1(object sender, EventArgs e)
+        private void BtnOkClick(object sender, EventArgs e)
         {
             DialogResult = DialogResult.OK;
             Close();
@@ -126,7 +126,7 @@ namespace Veltario.Backup.Backup
             this.btnOk.TabIndex = 7;
             this.btnOk.Text = "OK";
             this.btnOk.UseVisualStyleBackColor = true;
-            this.btnOk.Click += new EventHandler(this.BtnOkClick1);
+            this.btnOk.Click += new EventHandler(this.BtnOkClick);
             // 
             // txtMessage
             // 

@@ -192,14 +192,14 @@ namespace Veltario.Backup.Main
                 nextRun.Append(ConfigManager.Settings.BackupTime);
                 
                 // Invoke is needed because the background loop also calls this method after a
-                // backup. Program.MyForm must be this form and its handle must already exist.
-                Program.MyForm.lblUnattendedDate.Invoke((MethodInvoker)delegate {Program.MyForm.lblUnattendedDate.Text = nextRun.ToString();});
+                // backup. Program.MenuForm must be this form and its handle must already exist.
+                Program.MenuForm.lblUnattendedDate.Invoke((MethodInvoker)delegate {Program.MenuForm.lblUnattendedDate.Text = nextRun.ToString();});
                 return;
             }
             
             // Invoke for the same reason: the background loop reaches this branch when unattended
             // backups were turned off during a scheduled backup.
-            Program.MyForm.lblUnattendedDate.Invoke((MethodInvoker)delegate {Program.MyForm.lblUnattendedDate.Text = "Not Scheduled";});
+            Program.MenuForm.lblUnattendedDate.Invoke((MethodInvoker)delegate {Program.MenuForm.lblUnattendedDate.Text = "Not Scheduled";});
         }
         
         /// <summary>
@@ -223,12 +223,7 @@ namespace Veltario.Backup.Main
             
         }
 
-        void label1_Click(object sender, EventArgs e)
-        {
-            
-        }
-        
-        void IsFormClosing(object sender, FormClosingEventArgs e)
+        void FrmMenuFormClosing(object sender, FormClosingEventArgs e)
         {
             // Asks only when unattended backups are enabled, because the schedule runs only while
             // this form is open.
@@ -346,7 +341,7 @@ namespace Veltario.Backup.Main
             MinimumSize = new Size(415, 431);
             Name = "FrmMenu";
             Text = "VeltaRio Backup Utility";
-            FormClosing += IsFormClosing;
+            FormClosing += FrmMenuFormClosing;
             Load += FrmMenuLoad;
             ResumeLayout(false);
             PerformLayout();

@@ -146,7 +146,7 @@ namespace Veltario.Backup.Setup
             this.btnSave.TabIndex = 9;
             this.btnSave.Text = "Save";
             this.btnSave.UseVisualStyleBackColor = true;
-            this.btnSave.Click += new System.EventHandler(this.BtnApplyClick);
+            this.btnSave.Click += new System.EventHandler(this.BtnSaveClick);
             // 
             // lblCopyPath
             // 
@@ -166,7 +166,7 @@ namespace Veltario.Backup.Setup
             this.btnMedia.TabIndex = 6;
             this.btnMedia.Text = "Browse";
             this.btnMedia.UseVisualStyleBackColor = true;
-            this.btnMedia.Click += new System.EventHandler(this.Button1Click);
+            this.btnMedia.Click += new System.EventHandler(this.BtnMediaClick);
             // 
             // txtMediaDrive
             // 

@@ -84,7 +84,7 @@ namespace Veltario.Backup.Setup
             SetupComplete();
         }
 
-        private void BtnApplyClick(object sender, EventArgs e)
+        private void BtnSaveClick(object sender, EventArgs e)
         {
             // Save to Settings here
             SaveCurrentSetup();
@@ -100,7 +100,7 @@ namespace Veltario.Backup.Setup
         /// Starts the browser at the current path when one has been entered. The chosen folder is
         /// written back only on OK, so a cancel leaves the path as it was.
         /// </summary>
-        private void Button1Click(object sender, EventArgs e)
+        private void BtnMediaClick(object sender, EventArgs e)
         {
             if (txtMediaDrive.Text.Trim() != string.Empty)
             {
