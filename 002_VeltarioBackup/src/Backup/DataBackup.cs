@@ -39,9 +39,9 @@ namespace Veltario.Backup.Backup
         /// walk. The log is written before zipping so it goes into the archive. Lines appended
         /// after AddLogToZip appear only in the posted event, not in the zipped log.
         /// </summary>
-        protected void Execute(ref DealerInfo value, string includes, string excludes, string zipFileName, ref FrmBackupProgress _P)
+        protected void Execute(ref DealerInfo value, string includes, string excludes, string zipFileName, ref FrmBackupProgress progressForm)
         {
-            BackupLog.DebugLog("Gathering files....", true, false, ref _P);
+            BackupLog.DebugLog("Gathering files....", true, false, ref progressForm);
 
             if (_Log.IsInfoEnabled)
             {
@@ -110,16 +110,16 @@ namespace Veltario.Backup.Backup
             //on the current drive. Cannot use a directory override so have
             //to check space on working directory until a better idea comes along.
             TestSpaceRequirements(tempPath, includes, excludes);
-            CopyData(tempPath, includes, excludes, ref _P);
+            CopyData(tempPath, includes, excludes, ref progressForm);
             AppendBackupLog("Copy Complete: " + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
 
             //output _BackupLog and zip it
             File.WriteAllText(_LogFile, _BackupLog);
             // The log is copied into the root of the temp tree so FastZip picks it up with the
             // data files.
-            AddLogToZip(_LogFile, tempPath, ref _P);
+            AddLogToZip(_LogFile, tempPath, ref progressForm);
 
-            CompressFiles(tempPath, _BackupFile, ref _P);
+            CompressFiles(tempPath, _BackupFile, ref progressForm);
             AppendBackupLog("Compress Complete: " + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
 
             AppendBackupLog("Backup Complete: " + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"));
@@ -153,25 +153,23 @@ namespace Veltario.Backup.Backup
 
             }
 
-        private void CreateZip(string fileName, string dataPath, ref FrmBackupProgress _P)
+        private void CreateZip(string fileName, string dataPath, ref FrmBackupProgress progressForm)
         {
             try
             {
                 // fastZipProcessHandler reaches the form through _callingForm, so the field must
                 // be set before zipping starts.
-                _callingForm = _P;
+                _callingForm = progressForm;
                 var fastZipEvents = new FastZipEvents();
                 fastZipEvents.Progress += fastZipProcessHandler;
                 var fastZip = new FastZip(fastZipEvents);
-                BackupLog.DebugLog("Zipping files....", true, false, ref _P);
-                BackupLog.DebugLog("Please be patient....", true, 0, true, ref _P);
+                BackupLog.DebugLog("Zipping files....", true, false, ref progressForm);
+                BackupLog.DebugLog("Please be patient....", true, 0, true, ref progressForm);
                 Application.DoEvents();
                 // true recurses into subfolders, so the whole mirrored tree goes into one archive.
                 fastZip.CreateZip(fileName, dataPath, true, "");
                 fastZipEvents.Progress -= fastZipProcessHandler;
-                fastZipEvents = null;
                 _callingForm = null;
-                fastZip = null;
             }
             catch (Exception e)
             {
@@ -198,8 +196,7 @@ namespace Veltario.Backup.Backup
         /// <returns></returns>
         private static string GetTempPath()
         {
-            var tempPath = Environment.GetEnvironmentVariable("TEMP");
-            return tempPath;
+            return Environment.GetEnvironmentVariable("TEMP");
         }
 
         private void AppendBackupLog(string text)
@@ -217,7 +214,7 @@ namespace Veltario.Backup.Backup
             _BackupLog = _BackupLog + text + "\r\n";
         }
 
-        private void AddLogToZip(string logFile, string zipFile, ref FrmBackupProgress _P)
+        private void AddLogToZip(string logFile, string zipFile, ref FrmBackupProgress progressForm)
         {
             string zf = null;
             if (!Directory.Exists(zipFile))
@@ -244,7 +241,7 @@ namespace Veltario.Backup.Backup
                     _Log.Error(exception.Message, exception);
                 }
                 AppendBackupLog("Error: " + zipFile.ToUpper() + " - " + exception.Message);
-                CopyLockedDataFile(logFile, zf, ref _P);
+                CopyLockedDataFile(logFile, zf, ref progressForm);
             }
             catch (Exception e)
             {
@@ -286,12 +283,12 @@ namespace Veltario.Backup.Backup
             // Pre-order walk: a parent is added before its children, and each destination folder
             // is created as it is added.
             var sourceDir = new DirectoryInfo(sourcePath);
-            var dsd = sourceDir.GetDirectories();
+            var subDirectories = sourceDir.GetDirectories();
 
             _SrcFld.Add(sourcePath);
             _DstFld.Add(destinationPath);
 
-            foreach (DirectoryInfo d in dsd)
+            foreach (DirectoryInfo d in subDirectories)
             {
                 AddFolder(d.FullName, DiskFolder(destinationPath + "\\" + d.Name));
             }
@@ -390,7 +387,7 @@ namespace Veltario.Backup.Backup
         /// </summary>
         /// <returns></returns>
         /// <remarks></remarks>
-        private void CopyData(string destinationPath, string includes, string excludes, ref FrmBackupProgress _P)
+        private void CopyData(string destinationPath, string includes, string excludes, ref FrmBackupProgress progressForm)
         {
             if (_Log.IsInfoEnabled)
             {
@@ -401,14 +398,14 @@ namespace Veltario.Backup.Backup
             for (i = 0; i <= _SrcFld.Count - 1; i++)
             {
                 // The bar moves one step per folder and stops at Maximum.
-                if (_P.pbBackupProgress.Value + 1 <= _P.pbBackupProgress.Maximum)
+                if (progressForm.pbBackupProgress.Value + 1 <= progressForm.pbBackupProgress.Maximum)
                 {
-                    _P.pbBackupProgress.Value = _P.pbBackupProgress.Value + 1;
+                    progressForm.pbBackupProgress.Value = progressForm.pbBackupProgress.Value + 1;
                 }
                 if (Directory.Exists(_SrcFld[i].ToString()))
                 {
                     string[] fl = Directory.GetFiles(_SrcFld[i].ToString());
-                    CopyDataFiles(fl, _DstFld[i].ToString(), includes, excludes, ref _P);
+                    CopyDataFiles(fl, _DstFld[i].ToString(), includes, excludes, ref progressForm);
                 }
             }
         }
@@ -419,7 +416,7 @@ namespace Veltario.Backup.Backup
         /// <param name="destinationPath">Directory to where files will be copied for backup</param>
         /// <returns></returns>
         /// <remarks></remarks>
-        private void CopyDataFiles(IEnumerable<string> fl, string destinationPath, string includes, string excludes, ref FrmBackupProgress _P)
+        private void CopyDataFiles(IEnumerable<string> fl, string destinationPath, string includes, string excludes, ref FrmBackupProgress progressForm)
         {
             if (!Directory.Exists(destinationPath))
             {
@@ -455,7 +452,7 @@ namespace Veltario.Backup.Backup
                         }
                         try
                         {
-                            BackupLog.DebugLog("Copying file " + fileName + "...", true, false, true, true, ref _P);
+                            BackupLog.DebugLog("Copying file " + fileName + "...", true, false, true, true, ref progressForm);
                             File.Copy(fs, df);
                         }
                         catch (IOException exception)
@@ -469,7 +466,7 @@ namespace Veltario.Backup.Backup
                             // IOException, for example a sharing violation, triggers salvage. An
                             // exception from CopyLockedDataFile goes to the outer catch below,
                             // which reports it and moves to the next file.
-                            CopyLockedDataFile(fs, df, ref _P);
+                            CopyLockedDataFile(fs, df, ref progressForm);
                         }
                         catch (Exception e)
                         {
@@ -479,7 +476,7 @@ namespace Veltario.Backup.Backup
                                 _Log.Error(e.Message, e);
                             }
                             AppendBackupLog("Error: " + fs.ToUpper() + " - " + e.Message);
-                            BackupLog.DebugLog("Caution..cannot copy " + fileName, true, false, ref _P);
+                            BackupLog.DebugLog("Caution..cannot copy " + fileName, true, false, ref progressForm);
                         }
                     }
                 }
@@ -487,7 +484,7 @@ namespace Veltario.Backup.Backup
                 {
                     //Error copying file - let the user know
                     _Log.Error("cannot copy " + fileName + " due to the following error:" + Environment.NewLine + e);
-                    BackupLog.DebugLog("Caution..cannot copy " + fileName, true, false, ref _P);
+                    BackupLog.DebugLog("Caution..cannot copy " + fileName, true, false, ref progressForm);
                     // Blocks until the user dismisses the box. The loop then carries on with the
                     // next file.
                     MessageBox.Show(fileName);
@@ -514,7 +511,7 @@ namespace Veltario.Backup.Backup
         /// must step out a character at a time. If it makes it we do not throw an exception (the locked file has been read and copied).
         /// </remarks>
         /// <returns></returns>
-        private void CopyLockedDataFile(string sf, string df, ref FrmBackupProgress _P)
+        private void CopyLockedDataFile(string sf, string df, ref FrmBackupProgress progressForm)
         {
             FileStream sourceFile; //source file
 
@@ -532,7 +529,7 @@ namespace Veltario.Backup.Backup
                 {
                     _Log.Error(e.Message, e);
                 }
-                BackupLog.DebugLog("Caution..cannot copy " + Path.GetFileName(sf), true, false, ref _P);
+                BackupLog.DebugLog("Caution..cannot copy " + Path.GetFileName(sf), true, false, ref progressForm);
                 return;
             }
             // FileMode.Create truncates any file already at df, so the salvaged copy never appends
@@ -639,7 +636,7 @@ namespace Veltario.Backup.Backup
                 {
                     sourceFile.Close();
                     File.Delete(df);
-                    BackupLog.DebugLog("Caution..cannot copy " + Path.GetFileName(sf), true, false, ref _P);
+                    BackupLog.DebugLog("Caution..cannot copy " + Path.GetFileName(sf), true, false, ref progressForm);
                     throw new Exception("Error: " + Path.GetFileName(sf) + " - Error copying locked data file.");
                 }
                 //all is well, if we made it to here, close the input file and return so 
@@ -657,7 +654,7 @@ namespace Veltario.Backup.Backup
         /// <param name="sourcePath">Path to compress</param>
         /// <param name="zipFile">File to become the compressed version of the files</param>
         /// <remarks></remarks>
-        private void CompressFiles(string sourcePath, string zipFile, ref FrmBackupProgress _P)
+        private void CompressFiles(string sourcePath, string zipFile, ref FrmBackupProgress progressForm)
         {
             if (_Log.IsInfoEnabled)
             {
@@ -670,7 +667,7 @@ namespace Veltario.Backup.Backup
             }
 
 
-            CreateZip(zipFile, sourcePath, ref _P);
+            CreateZip(zipFile, sourcePath, ref progressForm);
         }
         /// <summary>
         /// Recursively delete the temporary folder (as completely as possible)

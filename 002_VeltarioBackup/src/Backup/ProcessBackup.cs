@@ -15,31 +15,31 @@ namespace Veltario.Backup.Backup
     internal static class ProcessBackup
     {
 
-        static FrmBackupProgress _P;
+        static FrmBackupProgress _ProgressForm;
 
         internal static void Process(List<string> directoryList, int CalledFromCreate = 0)
         {
             List<string> list = new List<string>();
 
-            _P = new FrmBackupProgress();
-            _P.pbBackupProgress.Value = 0;
-            _P.Show();
+            _ProgressForm = new FrmBackupProgress();
+            _ProgressForm.pbBackupProgress.Value = 0;
+            _ProgressForm.Show();
 
             try
             {
                 // 38 steps per directory, plus one per directory and 4 for start and finish; e.g.
                 // 3 directories gives 3*38+3+4 = 121.
-                _P.pbBackupProgress.Maximum = (directoryList.Count * 38) + directoryList.Count + 4;
+                _ProgressForm.pbBackupProgress.Maximum = (directoryList.Count * 38) + directoryList.Count + 4;
 
                 BackupLog.ClearLog();
-                BackupLog.DebugLog("Initializing backup......", true, 1, ref _P);
+                BackupLog.DebugLog("Initializing backup......", true, 1, ref _ProgressForm);
                 StringBuilder builder = new StringBuilder();
-                WeeklyBackup _Execute = new WeeklyBackup();
-                bool MediaExists = false;
+                WeeklyBackup backup = new WeeklyBackup();
+                bool mediaIsUdf = false;
 
                 foreach (string str in directoryList)
                 {
-                    BackupLog.DebugLog("Creating backup file for " + str, true, false, ref _P);
+                    BackupLog.DebugLog("Creating backup file for " + str, true, false, ref _ProgressForm);
                     DealerInfo value = new DealerInfo();
                     try
                     {
@@ -49,16 +49,16 @@ namespace Veltario.Backup.Backup
                     }
                     catch (Exception)
                     {
-                        BackupLog.DebugLog(str + " does not contain a valid AIS directory.", true, _P.pbBackupProgress.Value, ref _P);
+                        BackupLog.DebugLog(str + " does not contain a valid AIS directory.", true, _ProgressForm.pbBackupProgress.Value, ref _ProgressForm);
                     }
                     
                     // Only directories with a data path, an account number and an existing AD path
                     // are zipped.
                     if ((value.DATAPATH != null) && (value.ACNO != string.Empty) && (Directory.Exists(value.ADPATH)))
                     {
-                        _Execute.Execute(ref value, ref _P);
+                        backup.Execute(ref value, ref _ProgressForm);
                         // Verify a file has been generated within the directory
-                        if (File.Exists(_Execute.BackupFileName))
+                        if (File.Exists(backup.BackupFileName))
                         {
                             // Zip paths are joined with ", "; CopyZips and DeleteZips split on
                             // commas, so a comma inside a path would split it wrongly.
@@ -66,135 +66,133 @@ namespace Veltario.Backup.Backup
                             {
                                 builder.Append(", ");
                             }
-                            builder.Append(_Execute.BackupFileName);
+                            builder.Append(backup.BackupFileName);
                             // Only directories whose zip exists get their last-backup date updated
                             // later.
                             list.Add(str);
                         }
-                        BackupLog.DebugLog("Backup file successfully created for " + str, true, _P.pbBackupProgress.Value + 1, ref _P);
+                        BackupLog.DebugLog("Backup file successfully created for " + str, true, _ProgressForm.pbBackupProgress.Value + 1, ref _ProgressForm);
                     }
                 }
+                bool successful = false;
+                if (builder.Length > 0)
                 {
-                    bool successful = false;
-                    if (builder.Length > 0)
-                    {
 
-                        // Determine which drive type we are looking at and determine if the drive supports UDF
-                        try
+                    // Determine which drive type we are looking at and determine if the drive supports UDF
+                    try
+                    {
+                        mediaIsUdf = false;
+                        DriveInfo[] mediaDrive = DriveInfo.GetDrives();
+                        foreach (DriveInfo p in mediaDrive)
                         {
-                            MediaExists = false;
-                            DriveInfo[] mediaDrive = DriveInfo.GetDrives();
-                            foreach (DriveInfo p in mediaDrive)
+                            if (p.Name == ConfigManager.Settings.MediaDrive)
                             {
-                                if (p.Name == ConfigManager.Settings.MediaDrive)
-                                {
-                                    // A UDF-formatted media drive is written by plain file copy
-                                    // even when Burn is selected; otherwise the disc is burned.
-                                    if (p.DriveFormat == "UDF")
-                                        MediaExists = true;
-                                }
+                                // A UDF-formatted media drive is written by plain file copy
+                                // even when Burn is selected; otherwise the disc is burned.
+                                if (p.DriveFormat == "UDF")
+                                    mediaIsUdf = true;
                             }
                         }
-                        catch (Exception)
-                        {
-                            MediaExists = false;
-                        }
+                    }
+                    catch (Exception)
+                    {
+                        mediaIsUdf = false;
+                    }
 
-                        switch (ConfigManager.Settings.MediaType)
-                        {
-                            case ConfigManager.BackupDestinationType.Burn:
-                                if (MediaExists == true)
+                    switch (ConfigManager.Settings.MediaType)
+                    {
+                        case ConfigManager.BackupDestinationType.Burn:
+                            if (mediaIsUdf == true)
+                            {
+                                _ProgressForm.btnOk.Enabled = false;
+                                BackupLog.DebugLog("Now copying created files to media......", true, _ProgressForm.pbBackupProgress.Value + 1, ref _ProgressForm);
+                                Application.DoEvents();
+                                successful = CopyZips(builder.ToString());
+                                if (!successful)
+                                    break;
+
+                                BackupLog.DebugLog("Backup files successfully copied to " + ConfigManager.Settings.MediaDrive, true, false, ref _ProgressForm);
+                                foreach (string p in list)
+                                    UpdateLastBackupDate(p);
+                            }
+
+                            else
+                            {
+                                successful = DiskBurn.Burn(builder.ToString(), ConfigManager.Settings.MediaDrive);
+
+                                // Burn returns before it finishes, so the UI is pumped here
+                                // until the burner reports completion.
+                                while (!DiskBurn.Completed)
                                 {
-                                    _P.btnOk.Enabled = false;
-                                    BackupLog.DebugLog("Now copying created files to media......", true, _P.pbBackupProgress.Value + 1, ref _P);
                                     Application.DoEvents();
-                                    successful = CopyZips(builder.ToString());
-                                    if (!successful)
-                                        break;
-
-                                    BackupLog.DebugLog("Backup files successfully copied to " + ConfigManager.Settings.MediaDrive, true, false, ref _P);
-                                    foreach (string p in list)
-                                        UpdateLastBackupDate(p);
                                 }
 
-                                else
+                                // The zips are deleted whether or not the burn succeeded.
+                                DeleteZips(builder.ToString());
+                                CopyBurnLog();
+                                if (successful)
                                 {
-                                    successful = DiskBurn.Burn(builder.ToString(), ConfigManager.Settings.MediaDrive);
-
-                                    // Burn returns before it finishes, so the UI is pumped here
-                                    // until the burner reports completion.
-                                    while (!DiskBurn.Completed)
-                                    {
-                                        Application.DoEvents();
-                                    }
-
-                                    // The zips are deleted whether or not the burn succeeded.
-                                    DeleteZips(builder.ToString());
-                                    CopyBurnLog();
-                                    if (successful)
-                                    {
-                                        BackupLog.DebugLog("Backup files successfully burned to " + ConfigManager.Settings.MediaDrive, true, false, ref _P);
-                                        foreach (string p in list)
-                                            UpdateLastBackupDate(p);
-                                    }
-                                    else
-                                        BackupLog.DebugLog("Backup files failed to burn to " + ConfigManager.Settings.MediaDrive, true, true, ref _P);
-                                }
-                                
-                                break;
-                            case ConfigManager.BackupDestinationType.FileTransfer:
-                                    BackupLog.DebugLog("Now copying created files to media......", true, _P.pbBackupProgress.Value + 1, ref _P);
-                                    successful = CopyZips(builder.ToString());
-                                    if (!successful)
-                                        break;
-
-                                    BackupLog.DebugLog("Backup files successfully copied to " + ConfigManager.Settings.MediaDrive, true, false, ref _P);
+                                    BackupLog.DebugLog("Backup files successfully burned to " + ConfigManager.Settings.MediaDrive, true, false, ref _ProgressForm);
                                     foreach (string p in list)
                                         UpdateLastBackupDate(p);
-                                
-                                break;
-                        }
-                    }
-                    else
-                    {
-                        BackupLog.DebugLog("No backup files were created. ", true, true, ref _P);
-                    }
-                    
-                    if (successful)
-                        BackupLog.DebugLog("Backup complete", true, _P.pbBackupProgress.Maximum, ref _P);
+                                }
+                                else
+                                    BackupLog.DebugLog("Backup files failed to burn to " + ConfigManager.Settings.MediaDrive, true, true, ref _ProgressForm);
+                            }
+                            
+                            break;
+                        case ConfigManager.BackupDestinationType.FileTransfer:
+                                BackupLog.DebugLog("Now copying created files to media......", true, _ProgressForm.pbBackupProgress.Value + 1, ref _ProgressForm);
+                                successful = CopyZips(builder.ToString());
+                                if (!successful)
+                                    break;
 
-                    _P.btnOk.Enabled = true;
-                    // Unattended runs close the window themselves; runs started from create wait
-                    // for the user to press OK.
-                    if ((ConfigManager.Settings.UnattendedEnabled) && (CalledFromCreate == 0))
-                    {
-                        _P.DialogResult = System.Windows.Forms.DialogResult.OK;
-                        _P.Close();
-                        return;
+                                BackupLog.DebugLog("Backup files successfully copied to " + ConfigManager.Settings.MediaDrive, true, false, ref _ProgressForm);
+                                foreach (string p in list)
+                                    UpdateLastBackupDate(p);
+                            
+                            break;
                     }
-                    // Busy-waits, pumping messages, until the form sets DialogResult to OK.
-                    while (_P.DialogResult != System.Windows.Forms.DialogResult.OK)
-                    {
-                        Application.DoEvents();
-                    }
+                }
+                else
+                {
+                    BackupLog.DebugLog("No backup files were created. ", true, true, ref _ProgressForm);
+                }
+                
+                if (successful)
+                    BackupLog.DebugLog("Backup complete", true, _ProgressForm.pbBackupProgress.Maximum, ref _ProgressForm);
+
+                _ProgressForm.btnOk.Enabled = true;
+                // Unattended runs close the window themselves; runs started from create wait
+                // for the user to press OK.
+                if ((ConfigManager.Settings.UnattendedEnabled) && (CalledFromCreate == 0))
+                {
+                    _ProgressForm.DialogResult = System.Windows.Forms.DialogResult.OK;
+                    _ProgressForm.Close();
+                    return;
+                }
+                // Busy-waits, pumping messages, until the form sets DialogResult to OK.
+                while (_ProgressForm.DialogResult != System.Windows.Forms.DialogResult.OK)
+                {
+                    Application.DoEvents();
                 }
             }
             catch (Exception ex)
             {
-                BackupLog.DebugLog(ex.Message, true, true, ref _P);
+                BackupLog.DebugLog(ex.Message, true, true, ref _ProgressForm);
                 BackupLog.DebugLog(ex.ToString());
             }
             finally
             {
                 // Runs even after an exception, so the user can always dismiss the window.
-                _P.btnOk.Enabled = true;
+                _ProgressForm.btnOk.Enabled = true;
             }
         }
 
         static bool CopyZips(string files)
         {
-            if (_P == null)
-                _P = new FrmBackupProgress();
+            if (_ProgressForm == null)
+                _ProgressForm = new FrmBackupProgress();
 
             try
             {
@@ -216,7 +214,7 @@ namespace Veltario.Backup.Backup
                         }
                         else if ((d.Name.Substring(0, 2) == ConfigManager.Settings.MediaDrive.Substring(0, 2)) && (d.DriveType == DriveType.CDRom))
                         {
-                            BackupLog.DebugLog("Cannot copy to a burner drive.  Please select the Burn option to use this drive instead.", true, true, ref _P);
+                            BackupLog.DebugLog("Cannot copy to a burner drive.  Please select the Burn option to use this drive instead.", true, true, ref _ProgressForm);
                             return false;
                         }
                     }
@@ -227,7 +225,7 @@ namespace Veltario.Backup.Backup
                         Directory.CreateDirectory(ConfigManager.Settings.MediaDrive);
                     else
                     {
-                        BackupLog.DebugLog("Selected drive does not exist so file copy cannot be completed.", true, true, ref _P);
+                        BackupLog.DebugLog("Selected drive does not exist so file copy cannot be completed.", true, true, ref _ProgressForm);
                         return false;
                     }
                 }
@@ -250,7 +248,7 @@ namespace Veltario.Backup.Backup
             }
             catch (Exception ex)
             {
-                BackupLog.DebugLog(ex.Message, true, true, ref _P);
+                BackupLog.DebugLog(ex.Message, true, true, ref _ProgressForm);
                 BackupLog.DebugLog(ex.ToString());
                 return false;
             }
@@ -281,8 +279,7 @@ namespace Veltario.Backup.Backup
                 // A relative path, so the log is read from the current working directory.
                 using (StreamReader sr = new StreamReader("VeltaRio.Burner.Log.txt"))
                 {
-                    string Burnlog = sr.ReadToEnd();
-                    BackupLog.DebugLog(Burnlog);
+                    BackupLog.DebugLog(sr.ReadToEnd());
                 }
             }
             catch (Exception ex)

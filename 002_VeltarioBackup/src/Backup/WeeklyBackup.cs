@@ -28,7 +28,7 @@ namespace Veltario.Backup.Backup
 
 
 
-        public void Execute(ref DealerInfo value, ref FrmBackupProgress _P)
+        public void Execute(ref DealerInfo value, ref FrmBackupProgress progressForm)
         {
             // The account number starts the zip name, e.g. ACNO "1234" gives "1234_bu.zip", or
             // "1234_20240307_bu.zip" with the date.
@@ -53,7 +53,7 @@ namespace Veltario.Backup.Backup
                     "\\backup\\" + BackupName.ToString();
             // Set before the base Execute call so that it takes effect during that run.
             Deletezipatstart = true;
-            this.Execute(ref value, _FilterDatInclude.ToUpper(), _FilterDatExclude.ToUpper(), BackupName.ToString(), ref _P);
+            this.Execute(ref value, _FilterDatInclude.ToUpper(), _FilterDatExclude.ToUpper(), BackupName.ToString(), ref progressForm);
         }
 
 
