@@ -12,8 +12,8 @@ namespace Veltario.Backup
         internal static void CenterForm(Form currentForm)
         {
             int ScreenHeight, ScreenWidth;
-            Rectangle WorkingArea = Screen.PrimaryScreen.Bounds;
-            ScreenHeight = WorkingArea.Height;
+            Rectangle ScreenBounds = Screen.PrimaryScreen.Bounds;
+            ScreenHeight = ScreenBounds.Height;
             ScreenWidth = Screen.PrimaryScreen.Bounds.Width;
             currentForm.Left = (ScreenWidth - currentForm.Width) / 2;
             currentForm.Top = (ScreenHeight - currentForm.Height) / 2;

@@ -288,17 +288,13 @@ namespace Veltario.Backup.Backup
                     currentForm.pbBackupProgress.Value = percentComplete;
                 }
 
-                if (display == true)
+                if (useAltText)
                 {
-                    if (useAltText)
-                    {
-                        currentForm.lblBackupProgress2.Text = logMsg;
-                    }
-                    else
-                    {
-                        currentForm.lblBackupProgress.Text = logMsg;
-                    }
-                    
+                    currentForm.lblBackupProgress2.Text = logMsg;
+                }
+                else
+                {
+                    currentForm.lblBackupProgress.Text = logMsg;
                 }
             }
 

@@ -11,7 +11,7 @@ namespace Veltario.Backup.Configuration
         // Xml identifiers
         private const string _XmlSetupinfo = "SetupInfo";
         private const string _XmlUnattended = "Unattend";
-        private const string _XmlUnattendedEanbled = "UnattendedEnabled";
+        private const string _XmlUnattendedEnabled = "UnattendedEnabled";
         private const string _XmlBackupTime = "BackupTime";
 
         private const string _XmlMediadrive = "MediaDrive";
@@ -132,11 +132,6 @@ namespace Veltario.Backup.Configuration
             // Check if setupinfo exists
             //
             XmlNodeList xnList = doc.GetElementsByTagName(_XmlSetupinfo);
-            // Repeats the same lookup, so an empty result stays empty and nothing is read.
-            if (xnList.Count < 1)
-            {
-                xnList = doc.GetElementsByTagName(_XmlSetupinfo);
-            }
 
             // Make sure the setup info is in the doc
             if (xnList.Count > 0)
@@ -214,7 +209,7 @@ namespace Veltario.Backup.Configuration
                                         case _XmlBackupTime:
                                             _BackupTime = xn1.InnerText;
                                             break;
-                                        case _XmlUnattendedEanbled:
+                                        case _XmlUnattendedEnabled:
                                             // Only the exact text "True" enables unattended mode;
                                             // bool.ToString in WriteXml writes that form.
                                             _UnattendedEnabled = (xn1.InnerText == "True");
@@ -249,7 +244,7 @@ namespace Veltario.Backup.Configuration
             //UnAttended
             writer.WriteStartElement(_XmlUnattended);
             writer.WriteElementString(_XmlBackupTime, _BackupTime);
-            writer.WriteElementString(_XmlUnattendedEanbled, _UnattendedEnabled.ToString());
+            writer.WriteElementString(_XmlUnattendedEnabled, _UnattendedEnabled.ToString());
             writer.WriteEndElement(); //Unattended
 
             //AIS Directories
