@@ -15,34 +15,34 @@ namespace TallaZa
 
         public static void Log(TraceLevel level, string format, string message)
         {
-            string level2;
+            string levelText;
             // Most labels are padded to eight characters so the fields after them line up.
             switch (level)
             {
                 case TraceLevel.Error:
-                    level2 = "ERROR:  ";
+                    levelText = "ERROR:  ";
                     break;
                 case TraceLevel.Warning:
-                    level2 = "WARNING:";
+                    levelText = "WARNING:";
                     break;
                 case TraceLevel.Info:
-                    level2 = "INFO:   ";
+                    levelText = "INFO:   ";
                     break;
                 case TraceLevel.Verbose:
-                    level2 = "VERBOSE:";
+                    levelText = "VERBOSE:";
                     break;
                 case TraceLevel.Off:
-                    level2 = "OFF:";
+                    levelText = "OFF:";
                     break;
                 default:
-                    level2 = "DEFAULT:";
+                    levelText = "DEFAULT:";
                     break;
             }
             message = string.Format(format, message);
             // Invariant culture keeps the local timestamp's layout the same whatever the user's
             // locale.
             Trace.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}, {4}",
-                                          level2, ProcName, Thread.CurrentThread.ManagedThreadId, System.DateTime.Now,
+                                          levelText, ProcName, Thread.CurrentThread.ManagedThreadId, System.DateTime.Now,
                                           message));
         }
 
