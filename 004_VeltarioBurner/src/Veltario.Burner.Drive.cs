@@ -36,7 +36,7 @@ namespace Veltario.Burner
             }
             catch (Exception ex)
             {
-                BurnLog.DebugLog("Drive could not be set up due to the following error:" + Environment.NewLine + ex.Message, true, ref _F, true, false);
+                BurnLog.DebugLog("Drive could not be set up due to the following error:" + Environment.NewLine + ex.Message, true, ref _ProgressForm, true, false);
                 return false;
             }
             return true;

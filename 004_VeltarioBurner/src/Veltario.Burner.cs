@@ -22,11 +22,10 @@ namespace Veltario.Burner
         /// is ever used.
         /// </summary>
         private static readonly ArrayList RecordableDevices = new ArrayList();
-        private static FrmBurnProgress _F;
+        private static FrmBurnProgress _ProgressForm;
         private static StarBurnX _StarBurnX;
         private static DataBurner _DataBurner;
         private static Drives _DrivesBuff;
-        private static DriveSpeeds _DriveWriteSpeeds;
         /// <summary>
         /// Running total of File.Size (bytes) over every file added; BurnDisk compares it with the
         /// free space on the disc.
@@ -49,21 +48,21 @@ namespace Veltario.Burner
         public static bool Burn(string filesToBurn, string burnerDrive)
         {
             InitializeStarBurnX();
-            _F = new FrmBurnProgress();
-            _F.Show();
+            _ProgressForm = new FrmBurnProgress();
+            _ProgressForm.Show();
             // Must come before the first DebugLog call, because DebugLog writes nothing to the
             // file until ClearLog has created the writer.
             BurnLog.ClearLog();
-            BurnLog.DebugLog("Initializing burner......", true, 5, ref _F, false, false);
+            BurnLog.DebugLog("Initializing burner......", true, 5, ref _ProgressForm, false, false);
             bool result;
-            if ((_F.DialogResult != DialogResult.Cancel) && SetupDrive(burnerDrive))
+            if ((_ProgressForm.DialogResult != DialogResult.Cancel) && SetupDrive(burnerDrive))
             {
-                BurnLog.DebugLog("Copying files to disk......", true, 10, ref _F, false, false);
-                if ((_F.DialogResult != DialogResult.Cancel) && AddFiles(filesToBurn))
+                BurnLog.DebugLog("Copying files to disk......", true, 10, ref _ProgressForm, false, false);
+                if ((_ProgressForm.DialogResult != DialogResult.Cancel) && AddFiles(filesToBurn))
                 {
-                    if (_F.DialogResult != DialogResult.Cancel)
+                    if (_ProgressForm.DialogResult != DialogResult.Cancel)
                     {
-                        BurnLog.DebugLog("Starting burn......", true, 25, ref _F, false, false);
+                        BurnLog.DebugLog("Starting burn......", true, 25, ref _ProgressForm, false, false);
                         result = BurnDisk();
                     }
                     else
@@ -83,8 +82,8 @@ namespace Veltario.Burner
             // Every path ends with a message panel that has an OK button. The loop pumps messages
             // until that button sets DialogResult to OK, so Burn never returns before the user
             // confirms.
-            _F.Refresh();
-            while (_F.DialogResult != DialogResult.OK)
+            _ProgressForm.Refresh();
+            while (_ProgressForm.DialogResult != DialogResult.OK)
             {
                 Application.DoEvents();
             }
@@ -170,15 +169,13 @@ namespace Veltario.Burner
         /// </summary>
         private static bool AddFiles(string filesToBurn)
         {
-            string[] f = filesToBurn.Split(',');
-            _FileList = f;
+            _FileList = filesToBurn.Split(',');
 
             IDataFolder RootContainer = _DataBurner;
 
             for (int i = 0; i < _FileList.GetLength(0); i++)
             {
-                IDataFile File = null;
-                File = RootContainer.AddFile(_FileList[i].Trim());
+                IDataFile File = RootContainer.AddFile(_FileList[i].Trim());
                 if (File != null)
                 {
                     // Add to tree
@@ -208,7 +205,7 @@ namespace Veltario.Burner
 
                 if (Drive == null)
                 {
-                    BurnLog.DebugLog("Drive is not specified or no recordable devices found!", true, ref _F, true, false);
+                    BurnLog.DebugLog("Drive is not specified or no recordable devices found!", true, ref _ProgressForm, true, false);
                     return false;
                 }
                 else
@@ -226,7 +223,7 @@ namespace Veltario.Burner
                     {
                         BurnLog.DebugLog(
                             "Device is not ready to burn! Please make sure that tray is closed and the valid media is inserted.",
-                            true, ref _F, true, false);
+                            true, ref _ProgressForm, true, false);
                         return false;
                     }
 
@@ -234,7 +231,7 @@ namespace Veltario.Burner
                     // that at least one file was added.
                     if (TreeDiscContent.Nodes[0].Nodes.Count == 0) //error check
                     {
-                        BurnLog.DebugLog("Any data for burning is not specified!", true, ref _F, true, false);
+                        BurnLog.DebugLog("Any data for burning is not specified!", true, ref _ProgressForm, true, false);
                         return false;
                     }
 
@@ -245,7 +242,7 @@ namespace Veltario.Burner
                     // 2000 KB, 2048000 bytes, which must not be less than _CurSessionSize.
                     if (ConvertLB2Kb(DInfo.TotalSize - DInfo.UsedSize) * 1024 < _CurSessionSize)
                     {
-                        BurnLog.DebugLog("The disc has no free space!", true, ref _F, true, false);
+                        BurnLog.DebugLog("The disc has no free space!", true, ref _ProgressForm, true, false);
                         return false;
                     }
 
@@ -260,21 +257,20 @@ namespace Veltario.Burner
 
                     while (burnThread.IsAlive)
                     {
-                        if (_F.DialogResult == DialogResult.Cancel)
+                        if (_ProgressForm.DialogResult == DialogResult.Cancel)
                             _DataBurner.Cancel();
                         Application.DoEvents();
                     }
 
                     OnStopBurningProgress();
-                    return _F.DialogResult != DialogResult.Cancel && _DataBurner.LastErrorCode == STARBURN_RESULT_CODES.SBX_NOERROR;
+                    return _ProgressForm.DialogResult != DialogResult.Cancel && _DataBurner.LastErrorCode == STARBURN_RESULT_CODES.SBX_NOERROR;
                 }
             }
             catch (Exception ex)
             {
-                BurnLog.DebugLog("Burn could not be completed due to the following error:" + Environment.NewLine + ex.Message, true, ref _F, true, false);
+                BurnLog.DebugLog("Burn could not be completed due to the following error:" + Environment.NewLine + ex.Message, true, ref _ProgressForm, true, false);
                 return false;
             }
-            return true;
         }
 
         /// <summary>
@@ -299,15 +295,15 @@ namespace Veltario.Burner
         private static void OnStopBurningProgress()
         {
             // Moves the bar to 90 before the result is known; the success path takes it to 100.
-            BurnLog.DisplayMessage("", ref _F, 90);
+            BurnLog.DisplayMessage("", ref _ProgressForm, 90);
 
-            bool fCanceled = _F.DialogResult == DialogResult.Cancel;
+            bool fCanceled = _ProgressForm.DialogResult == DialogResult.Cancel;
 
             // Cancel is checked before the error code, so a canceled burn reports only the
             // cancellation.
             if (fCanceled)
             {
-                BurnLog.DebugLog("Burning of the disc has been canceled by user.", true, ref _F, true, false);
+                BurnLog.DebugLog("Burning of the disc has been canceled by user.", true, ref _ProgressForm, true, false);
                 _DataBurner.LockTray = false;
                 GetCurrentDrive().Eject();
                 return;
@@ -322,16 +318,16 @@ namespace Veltario.Burner
                                      "If you want to burn your file structure on more one disc you can do it on the empty discs only!" +
                                      Environment.NewLine +
                                      "Note also that you can not modify the disc file structure after the DataBurner has built the files tree for burning. " +
-                                     "So you should create the new DataBurner instance and try to make the new disc file structure.", true, ref _F, true, false);
+                                     "So you should create the new DataBurner instance and try to make the new disc file structure.", true, ref _ProgressForm, true, false);
                 }
                 else if (_DataBurner.LastErrorCode == STARBURN_RESULT_CODES.SBX_CANNOT_WRITE_DISC_FINALIZED)
                 {
-                    BurnLog.DebugLog("Burning operation can not be performed because disc is finalized!", true, ref _F, true, false);
+                    BurnLog.DebugLog("Burning operation can not be performed because disc is finalized!", true, ref _ProgressForm, true, false);
                 }
                 else
                 {
                     BurnLog.DebugLog("Error has been occured during of the process!" +
-                                     Environment.NewLine + _DataBurner.LastError, true, ref _F, true, false);
+                                     Environment.NewLine + _DataBurner.LastError, true, ref _ProgressForm, true, false);
                 }
 
                 // The tray was locked at the start of the burn, so it is unlocked before the disc
@@ -344,15 +340,15 @@ namespace Veltario.Burner
 
             if (_DataBurner.LastErrorCode == STARBURN_RESULT_CODES.SBX_NOERROR)
             {
-                BurnLog.DebugLog("Disc has been successfully burned.", true, 100, ref _F, false, true);
+                BurnLog.DebugLog("Disc has been successfully burned.", true, 100, ref _ProgressForm, false, true);
             }
             else
             {
-                BurnLog.DebugLog("Burning failed.", true, ref _F, true, false);
+                BurnLog.DebugLog("Burning failed.", true, ref _ProgressForm, true, false);
             }
 
             _DataBurner.LockTray = false;
-            BurnLog.DisplayMessage("", ref _F, 100);
+            BurnLog.DisplayMessage("", ref _ProgressForm, 100);
 
             GetCurrentDrive().Eject();
         }
